@@ -1,0 +1,18 @@
+namespace ICSharpCode.SharpZipLib.Core
+{
+	/// <summary>
+	/// INameTransform defines how file system names are transformed for use with archives, or vice versa.
+	/// </summary>
+	public interface INameTransform
+	{
+		/// <summary>
+		/// Given a file name determine the transformed value.
+		/// </summary>
+		string TransformFile(string name);
+
+		/// <summary>
+		/// Given a directory name determine the transformed value.
+		/// </summary>
+		string TransformDirectory(string name);
+	}
+}

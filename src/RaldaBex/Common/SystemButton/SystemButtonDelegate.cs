@@ -1,0 +1,4 @@
+namespace RaldaBex.Common.SystemButton
+{
+   public delegate void MouseDownEventHandler();
+}
