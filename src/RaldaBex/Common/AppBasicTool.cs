@@ -85,11 +85,11 @@ namespace RaldaBex.Common
             {
                 Directory.CreateDirectory(path + "\\Data");
             }
-            if (!File.Exists(path + "\\Data\\User_Data.db"))
+            if (!File.Exists(path + "\\Data\\User_data.db"))
             {
                 SQLiteDB db = new SQLiteDB();
-                db.createNewDatabase(path, "Data\\User_Data.db");
-                db.connectToDatabase(path, "Data\\User_Data.db");
+                db.createNewDatabase(path, "Data\\User_data.db");
+                db.connectToDatabase(path, "Data\\User_data.db");
                 String str = "CREATE TABLE IF NOT EXISTS [user]([user_id] VARCHAR(20),[user_name] VARCHAR(100),[user_pass] VARCHAR(100),[user_nick] VARCHAR(100),[user_email] VARCHAR(100),[list_rank] INT(2));";
                 db.ExecutSQL(str);
                 str = "CREATE TABLE IF NOT EXISTS [game]([game_id] VARCHAR(10),[game_name] VARCHAR(40),[game_host] VARCHAR(10),[game_type] VARCHAR(40));";

@@ -38,7 +38,7 @@ namespace RaldaBex.Common.Files
             }
             catch (Exception ex)
             {
-                RaldaBex.Common.HttpManager.HttpTool.SubmitLog(RaldaBex.Common.HttpManager.HttpTool.GetMethodInfo()+ex.ToString());
+                AppBasicTool.SubmitLog(AppBasicTool.GetMethodInfo()+ex.ToString());
             }
         }
 

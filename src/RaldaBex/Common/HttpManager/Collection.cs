@@ -11,7 +11,7 @@ namespace RaldaBex.Common.HttpManager
         /// <summary>
         /// Holds the game record; every field here is kept as a string.
         /// </summary>
-        public Game game { get; set; }
+        public GameBean game { get; set; }
     }
     public class GameBean
     {

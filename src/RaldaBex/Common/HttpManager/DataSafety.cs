@@ -21,7 +21,7 @@ namespace RaldaBex.Common.HttpManager
 {
     public class DataSafety
     {
-        private static string publickey = "MIGfMA0GCSqGSIb3DQEBAQUAA4GNADCBiQKBgQDKoM3GFpIzVnmeR/WotQQLH7MGyHFDWKG5fwRxK7a6Ojk4P+r1NraU05aRQrWQE2ChNENx29G4lkZWJgZVAdR7X+ICtZSzw1w6ehVWauPbsw9fS0NuWLM6djxmcOhIL04ml+ucUe+fbivq+PVeoOja5Mt2fJYUnQMw4zAUNLkBWQIDAQAB";
+        private static string publickey = Environment.GetEnvironmentVariable("RALDABEX_PUBLICKEY") ?? "MIGfMA0GCSqGSIb3DQEBAQUAA4GNADCBiQKBgQDKoM3GFpIzVnmeR/WotQQLH7MGyHFDWKG5fwRxK7a6Ojk4P+r1NraU05aRQrWQE2ChNENx29G4lkZWJgZVAdR7X+ICtZSzw1w6ehVWauPbsw9fS0NuWLM6djxmcOhIL04ml+ucUe+fbivq+PVeoOja5Mt2fJYUnQMw4zAUNLkBWQIDAQAB";
 
         /// <summary>
         /// RSA公钥加密，超长分块加密

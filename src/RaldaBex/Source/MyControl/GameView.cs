@@ -1,14 +1,10 @@
 using RaldaBex.Common;
-using RaldaBex.Common.CustomData;
 using RaldaBex.Common.HttpManager;
 using System;
 using System.ComponentModel;
-using RaldaBex.Common.WebJs;
+using WebJSEvent = RaldaBex.Common.JavaScriptEvent;
 using System.Drawing;
 using System.Windows.Forms;
-using RaldaBex.Common.Win32;
-using Oblezo.Forms;
-using RaldaBex.Source.Win32;
 using RaldaBex.Source.Forms;
 using CoreAudio;
 
@@ -99,7 +95,7 @@ namespace RaldaBex.Source.MyControl
             }
             catch (Exception ex)
             {
-                HttpTool.SubmitLog(HttpTool.GetMethodInfo() + ex.ToString());
+                AppBasicTool.SubmitLog(AppBasicTool.GetMethodInfo() + ex.ToString());
             }
         }
         //设置静音
@@ -127,7 +123,7 @@ namespace RaldaBex.Source.MyControl
                 catch (Exception e)
                 {
 
-                    HttpTool.SubmitLog(HttpTool.GetMethodInfo() + e.ToString());
+                    AppBasicTool.SubmitLog(AppBasicTool.GetMethodInfo() + e.ToString());
                 }
             }
             listView_account.LargeImageList = imageListLargeIcon;

@@ -13,6 +13,7 @@ using RaldaBex.Common.DataBaseManager;
 using RaldaBex.Common.HttpManager;
 using RaldaBex.Common.SystemButton;
 using RaldaBex.Properties;
+using RaldaBex.Source.MyControl;
 using RaldaBex.Views.MyControl;
 using SettingForm = RaldaBex.Views.Forms.SettingForm;
 
