@@ -42,6 +42,7 @@ namespace RaldaBex.Common.HttpManager
                 Stream streamResponse = response.GetResponseStream();
                 StreamReader reader = new StreamReader(streamResponse, defaultEncoding);
                 returnValue = reader.ReadToEnd();
+                response.Close();
 
             }
             catch (Exception ex)
@@ -68,6 +69,7 @@ namespace RaldaBex.Common.HttpManager
                 Stream stream = httpWebResponse.GetResponseStream();
 
                 returnValue = new StreamReader(stream, defaultEncoding).ReadToEnd();
+                httpWebResponse.Close();
             }
             catch (Exception ex)
             {

@@ -21,8 +21,12 @@ namespace RaldaBex.Source.MyControl
         public event OpenGameEvent OpenGameEventHandler;
         public event OpenNewUrlEvent OpenNewUrlEventHandler;
         public event OpenSmallGameEvent OpenSmallGameEventHandler;
+        public delegate void BossKetClickedEvent(object sender);
+        public event BossKetClickedEvent BossKetClicked;
 
         public int Tabcount { get; set; }
+        //已进入服务器
+        public bool isGaming { get { return browser != null; } }
 
         private Xilium.CefGlue.WindowsForms.CefWebBrowser browser;
         private System.Windows.Forms.WebBrowser webbrowser;
@@ -179,6 +183,7 @@ namespace RaldaBex.Source.MyControl
             smallPBBtn.MouseHover += new EventHandler(pictureBox_MouseHover);
             refreshPBBtn.MouseHover += new EventHandler(pictureBox_MouseHover);
             fullscreenPBBtn.MouseHover += new EventHandler(pictureBox_MouseHover);
+            bossKeyPBBtn.MouseHover += new EventHandler(pictureBox_MouseHover);
 
             panel_web_left.Height = 270;
             panel_left.Width = 210;
@@ -284,6 +289,9 @@ namespace RaldaBex.Source.MyControl
                     break;
                 case "fullscreenPBBtn":
                     tip.Show("全屏", fullscreenPBBtn);
+                    break;
+                case "bossKeyPBBtn":
+                    tip.Show("老板键", bossKeyPBBtn);
                     break;
                 case "pictureBox1":
                     tip.Show("全屏", pictureBox1);
@@ -492,6 +500,17 @@ namespace RaldaBex.Source.MyControl
                 MessageBox.Show("非游戏模式下不允许全屏");
         }
 
+        /// <summary>
+        /// 游戏内老板键
+        /// </summary>
+        /// <param name="sender"></param>
+        /// <param name="e"></param>
+        private void bossKeyPBBtn_Click(object sender, EventArgs e)
+        {
+            if (BossKetClicked != null)
+                BossKetClicked(this);
+        }
+
         #region 组件设计器生成的代码
 
         private System.ComponentModel.IContainer components = null;
@@ -506,6 +525,7 @@ namespace RaldaBex.Source.MyControl
         private System.Windows.Forms.PictureBox smallPBox;
         private System.Windows.Forms.Panel topToolStrip;
         private System.Windows.Forms.PictureBox fullscreenPBBtn;
+        private System.Windows.Forms.PictureBox bossKeyPBBtn;
         private System.Windows.Forms.PictureBox refreshPBBtn;
         private System.Windows.Forms.PictureBox smallPBBtn;
         private System.Windows.Forms.Panel miniLeftPanel;
@@ -539,6 +559,7 @@ namespace RaldaBex.Source.MyControl
             this.imageListLargeIcon = new System.Windows.Forms.ImageList(this.components);
             this.miniLeftPanel = new System.Windows.Forms.Panel();
             this.fullscreenPBBtn = new System.Windows.Forms.PictureBox();
+            this.bossKeyPBBtn = new System.Windows.Forms.PictureBox();
             this.refreshPBBtn = new System.Windows.Forms.PictureBox();
             this.smallPBBtn = new System.Windows.Forms.PictureBox();
             this.closePBox = new System.Windows.Forms.PictureBox();
@@ -551,6 +572,7 @@ namespace RaldaBex.Source.MyControl
             this.topToolStrip.SuspendLayout();
             this.miniLeftPanel.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.fullscreenPBBtn)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.bossKeyPBBtn)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.refreshPBBtn)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.smallPBBtn)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.closePBox)).BeginInit();
@@ -609,12 +631,13 @@ namespace RaldaBex.Source.MyControl
             // topToolStrip
             // 
             this.topToolStrip.BackColor = System.Drawing.Color.WhiteSmoke;
+            this.topToolStrip.Controls.Add(this.bossKeyPBBtn);
             this.topToolStrip.Controls.Add(this.fullscreenPBBtn);
             this.topToolStrip.Controls.Add(this.refreshPBBtn);
             this.topToolStrip.Controls.Add(this.smallPBBtn);
-            this.topToolStrip.Location = new System.Drawing.Point(60, 0);
+            this.topToolStrip.Location = new System.Drawing.Point(30, 0);
             this.topToolStrip.Name = "topToolStrip";
-            this.topToolStrip.Size = new System.Drawing.Size(150, 28);
+            this.topToolStrip.Size = new System.Drawing.Size(180, 28);
             this.topToolStrip.TabIndex = 0;
             // 
             // listView_account
@@ -668,6 +691,16 @@ namespace RaldaBex.Source.MyControl
             this.fullscreenPBBtn.TabIndex = 0;
             this.fullscreenPBBtn.TabStop = false;
             this.fullscreenPBBtn.Click += new System.EventHandler(this.fullscreenPBBtn_Click);
+            // 
+            // bossKeyPBBtn
+            // 
+            this.bossKeyPBBtn.Image = RaldaBex.Properties.Resources.bosskey;
+            this.bossKeyPBBtn.Location = new System.Drawing.Point(150, 0);
+            this.bossKeyPBBtn.Name = "bossKeyPBBtn";
+            this.bossKeyPBBtn.Size = new System.Drawing.Size(30, 30);
+            this.bossKeyPBBtn.TabIndex = 0;
+            this.bossKeyPBBtn.TabStop = false;
+            this.bossKeyPBBtn.Click += new System.EventHandler(this.bossKeyPBBtn_Click);
             // 
             // refreshPBBtn
             // 
@@ -758,6 +791,7 @@ namespace RaldaBex.Source.MyControl
             this.topToolStrip.ResumeLayout(false);
             this.miniLeftPanel.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.fullscreenPBBtn)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.bossKeyPBBtn)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.refreshPBBtn)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.smallPBBtn)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.closePBox)).EndInit();

@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace RaldaBex.Tests
+{
+    /// <summary>
+    /// The GameBoxServer stand-in, started by the tests themselves. The client reaches it through
+    /// http_proxy, which Mono reads once, so the port stays the same across restarts.
+    /// </summary>
+    public static class GameBox
+    {
+        private static Process server;
+        private static int port;
+        private static readonly List<string> output = new List<string>();
+
+        public static string Dir
+        {
+            get { return Path.GetDirectoryName(typeof(GameBox).Assembly.Location); }
+        }
+
+        /// <summary>
+        /// Starts the stand-in with fresh data; version replaces the data file's current version.
+        /// </summary>
+        public static void Restart(string version = null)
+        {
+            Stop();
+            if (port == 0)
+            {
+                TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+                l.Start();
+                port = ((IPEndPoint)l.LocalEndpoint).Port;
+                l.Stop();
+                Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+                foreach (string line in File.ReadAllLines(Path.Combine(Dir, "TestKey.txt")))
+                {
+                    if (line.StartsWith("public="))
+                        Environment.SetEnvironmentVariable("RALDABEX_PUBLICKEY", line.Substring(7));
+                }
+            }
+            string data = Path.Combine(Dir, "data.json");
+            if (version != null)
+            {
+                string copy = Path.Combine(Dir, "data-" + version + ".json");
+                File.WriteAllText(copy, File.ReadAllText(data).Replace("\"version\": \"1.0.0.0\"", "\"version\": \"" + version + "\""));
+                data = copy;
+            }
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(Dir, "GameBoxServer.exe") + "\" " + port + " \"" + data + "\"");
+            psi.UseShellExecute = false;
+            psi.RedirectStandardOutput = true;
+            psi.RedirectStandardError = true;
+            ManualResetEvent ready = new ManualResetEvent(false);
+            server = Process.Start(psi);
+            server.OutputDataReceived += (s, e) =>
+            {
+                if (e.Data == null) return;
+                lock (output) output.Add(e.Data);
+                if (e.Data.Contains("listening")) ready.Set();
+            };
+            server.ErrorDataReceived += (s, e) => { };
+            server.BeginOutputReadLine();
+            server.BeginErrorReadLine();
+            Assert.True(ready.WaitOne(20000), "GameBoxServer did not start");
+        }
+
+        public static void Stop()
+        {
+            if (server != null && !server.HasExited)
+            {
+                server.Kill();
+                server.WaitForExit();
+            }
+            server = null;
+        }
+
+        /// <summary>
+        /// What the stand-in printed so far (the client's log entries among it).
+        /// </summary>
+        public static string Output
+        {
+            get { lock (output) return string.Join("\n", output); }
+        }
+    }
+
+    /// <summary>
+    /// WinForms runs on its own STA thread, as the program's Main does.
+    /// </summary>
+    public static class Ui
+    {
+        public static void Run(Action action)
+        {
+            Exception error = null;
+            Thread t = new Thread(() =>
+            {
+                try { action(); }
+                catch (Exception e) { error = e; }
+            });
+            t.SetApartmentState(ApartmentState.STA);
+            t.Start();
+            Assert.True(t.Join(120000), "UI thread hung");
+            if (error != null)
+                throw new Exception("on the UI thread", error);
+        }
+
+        public static void Pump(int ms)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
+        }
+
+        /// <summary>
+        /// Runs action while answering every message box it shows with answer; returns their texts.
+        /// </summary>
+        public static List<string> Answering(DialogResult answer, Action action)
+        {
+            List<string> texts = new List<string>();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in new List<Form>(OpenForms()))
+                {
+                    if (!f.GetType().Name.Contains("MessageBox")) continue;
+                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+                    texts.Add(text != null ? (string)text.GetValue(f) : f.Text);
+                    f.DialogResult = answer;
+                    f.Close();
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Stop(); timer.Dispose(); }
+            return texts;
+        }
+
+        public static List<Form> OpenForms()
+        {
+            List<Form> forms = new List<Form>();
+            foreach (Form f in Application.OpenForms) forms.Add(f);
+            return forms;
+        }
+
+        public static T Find<T>() where T : Form
+        {
+            foreach (Form f in OpenForms())
+                if (f is T) return (T)f;
+            return null;
+        }
+
+        public static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+        }
+
+        /// <summary>
+        /// Calls a handler of the program as its button or menu would.
+        /// </summary>
+        public static object Call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(o, args);
+        }
+
+        public static void Click(object o, string handler)
+        {
+            Call(o, handler, o, EventArgs.Empty);
+        }
+    }
+}
