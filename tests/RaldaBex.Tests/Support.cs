@@ -23,7 +23,7 @@ namespace RaldaBex.Tests
 
         public static string Dir
         {
-            get { return Path.GetDirectoryName(typeof(GameBox).Assembly.Location); }
+            get { return AppDomain.CurrentDomain.BaseDirectory; }
         }
 
         /// <summary>
@@ -144,6 +144,34 @@ namespace RaldaBex.Tests
             return texts;
         }
 
+        /// <summary>
+        /// Opens a modal window with open and drives it with drive while it is shown.
+        /// </summary>
+        public static void Modal<T>(Action open, Action<T> drive) where T : Form
+        {
+            Exception error = null;
+            bool driven = false;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 100;
+            timer.Tick += (s, e) =>
+            {
+                T form = Find<T>();
+                if (form == null || driven) return;
+                driven = true;
+                timer.Stop();
+                try { drive(form); }
+                catch (Exception x) { error = x; }
+                finally { if (!form.IsDisposed) form.Close(); }
+            };
+            timer.Start();
+            open();
+            timer.Stop();
+            timer.Dispose();
+            Assert.True(driven, typeof(T).Name + " was not shown");
+            if (error != null)
+                throw new Exception("while " + typeof(T).Name + " was shown", error);
+        }
+
         public static List<Form> OpenForms()
         {
             List<Form> forms = new List<Form>();
@@ -175,5 +203,54 @@ namespace RaldaBex.Tests
         {
             Call(o, handler, o, EventArgs.Empty);
         }
+    }
+}
+
+namespace RaldaBex.Tests
+{
+    using RaldaBex.Common;
+    using RaldaBex.Views.Forms;
+
+    /// <summary>
+    /// The program as Program.Main starts it, from a clean folder.
+    /// </summary>
+    public static class App
+    {
+        public static string Path
+        {
+            get { return Application.StartupPath + "\\"; }
+        }
+
+        /// <summary>
+        /// No database, no settings, nobody signed in: a first start. The program's static state
+        /// lives as long as the process, so it is put back as a new process would have it.
+        /// </summary>
+        public static void Fresh()
+        {
+            if (Directory.Exists(Path + "Data")) Directory.Delete(Path + "Data", true);
+            if (File.Exists(Path + "RaldaBex.config")) File.Delete(Path + "RaldaBex.config");
+            if (Directory.Exists(Path + "Theme")) Directory.Delete(Path + "Theme", true);
+            AllGlobalData.userlist.Clear();
+            AllGlobalData.curuser = null;
+            AllGlobalData.targetUser = null;
+            AllGlobalData.Webs = null;
+            AllGlobalData.setting.closeToTask = 0;
+            AllGlobalData.setting.enableBoss = true;
+            AllGlobalData.setting.autoStart = false;
+            AllGlobalData.setting.currentSkin = "";
+        }
+
+        public static MainFrame Start()
+        {
+            MainFrame frame = new MainFrame();
+            frame.Show();
+            Ui.Pump(200);
+            return frame;
+        }
+    }
+
+    [CollectionDefinition("app", DisableParallelization = true)]
+    public class AppCollection
+    {
     }
 }
