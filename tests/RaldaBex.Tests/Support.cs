@@ -21,6 +21,12 @@ namespace RaldaBex.Tests
         private static int port;
         private static readonly List<string> output = new List<string>();
 
+        static GameBox()
+        {
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => Stop();
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Stop();
+        }
+
         public static string Dir
         {
             get { return AppDomain.CurrentDomain.BaseDirectory; }
@@ -170,6 +176,21 @@ namespace RaldaBex.Tests
             Assert.True(driven, typeof(T).Name + " was not shown");
             if (error != null)
                 throw new Exception("while " + typeof(T).Name + " was shown", error);
+        }
+
+        /// <summary>
+        /// A mouse message at (x, y) of control, as the window system delivers it.
+        /// </summary>
+        public static void Mouse(Control control, int msg, int x, int y)
+        {
+            Message m = Message.Create(control.Handle, msg, new IntPtr(msg == 0x0201 ? 1 : 0), new IntPtr((y << 16) | (x & 0xFFFF)));
+            control.WindowTarget.OnMessage(ref m);
+        }
+
+        public static void Click(Control control, int x, int y)
+        {
+            Mouse(control, 0x0201, x, y);
+            Mouse(control, 0x0202, x, y);
         }
 
         public static List<Form> OpenForms()

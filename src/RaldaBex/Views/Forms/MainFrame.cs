@@ -525,7 +525,6 @@ namespace RaldaBex.Views.Forms
                 }
                 kh.UnHook();
                 sysNotifyIcon.Dispose();
-                sysNotifyIcon = null;
             }
         }
 
@@ -661,8 +660,8 @@ namespace RaldaBex.Views.Forms
             try
             {
                 string dirPath = AllGlobalData.AppPath + @"Theme\" + AllGlobalData.setting.currentSkin + @"\";
-                AllGlobalData.photo = Image.FromFile(dirPath + "photo.png");
-                AllGlobalData.portrait_mask = Image.FromFile(dirPath + "portrait_mask.png");
+                AllGlobalData.photo = Image.FromStream(System.IO.File.OpenRead(dirPath + "photo.png"));
+                AllGlobalData.portrait_mask = Image.FromStream(System.IO.File.OpenRead(dirPath + "portrait_mask.png"));
             }
             catch
             {
@@ -1085,8 +1084,8 @@ namespace RaldaBex.Views.Forms
                     {
                         this.tabControlEx.TabPages.RemoveAt(i);
                     }
-                    this.WindowState = FormWindowState.Minimized;
                     this.ShowInTaskbar = false;
+                    this.WindowState = FormWindowState.Minimized;
                     break;
             }
         }
