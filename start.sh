@@ -21,5 +21,5 @@ export RALDABEX_PUBLICKEY=$(sed -n 's/^public=//p' stubs/GameBoxServer/TestKey.t
 if [ -n "$DISPLAY" ]; then
   mono "$APP"
 else
-  xvfb-run -a -s "-screen 0 1440x900x24" sh -c "evilwm & mono $APP"
+  xvfb-run -a -s "-screen 0 1440x900x24" sh -c "jwm & mono $APP"
 fi

@@ -1,0 +1,218 @@
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using RaldaBex.Common;
+using RaldaBex.Common.FileManager;
+using RaldaBex.Views.Forms;
+using RaldaBex.Views.MyControl;
+using Xunit;
+
+namespace RaldaBex.Tests
+{
+    [Collection("app")]
+    public class MenuTests
+    {
+        public MenuTests()
+        {
+            GameBox.Restart();
+            App.Fresh();
+        }
+
+        private static string Saved(string key)
+        {
+            return new XmlReadWrite().ReadXmlFile("Key", key, "Value", App.Path, "RaldaBex.config");
+        }
+
+        private static void Settings(MainFrame frame, System.Action<SettingForm> change)
+        {
+            Ui.Modal<SettingForm>(() => Ui.Call(frame, "settingToolStripMenuItem_Click", null, null), form =>
+            {
+                change(form);
+                Ui.Click(form, "okButton_Click");
+            });
+        }
+
+        private static void CloseButton(MainFrame frame)
+        {
+            Ui.Call(frame, "systemButtonManager_CloseEvent");
+            Ui.Pump(300);
+        }
+
+        [Fact]
+        public void SettingsAreSavedAndCloseThenGoesToTheTrayWhichBringsTheWindowBack()
+        {
+            Ui.Run(() =>
+            {
+                var frame = App.Start();
+                var tabs = Ui.Field<TabControlEx>(frame, "tabControlEx");
+                Ui.Call(frame, "OpenNewUrlEventHandler", "http://www.gamebox.example/a.php");
+                Settings(frame, form =>
+                {
+                    Ui.Field<RadioButton>(form, "trayRadioButton").Checked = true;
+                    Ui.Field<CheckBox>(form, "bossCheckBox").Checked = false;
+                });
+                Assert.Equal("2", Saved("closeToTask"));
+                Assert.Equal("False", Saved("enableBoss"));
+
+                CloseButton(frame);
+                Assert.Equal(1, tabs.TabCount);
+                Assert.False(frame.ShowInTaskbar);
+                Assert.Equal(FormWindowState.Minimized, frame.WindowState);
+                Ui.Call(frame, "sysNotifyIcon_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
+                Ui.Pump(300);
+                Assert.Equal(FormWindowState.Normal, frame.WindowState);
+                frame.Dispose();
+            });
+        }
+
+        [Fact]
+        public void CloseExitsWhenSetToExit()
+        {
+            Ui.Run(() =>
+            {
+                var frame = App.Start();
+                Settings(frame, form => Ui.Field<RadioButton>(form, "exitRadioButton").Checked = true);
+                CloseButton(frame);
+                Assert.True(frame.IsDisposed);
+            });
+        }
+
+        [Fact]
+        public void TheClosePromptRemembersTheAnswerOnlyWhenAsked()
+        {
+            Ui.Run(() =>
+            {
+                var frame = App.Start();
+                Ui.Modal<CloseTip>(() => CloseButton(frame), tip =>
+                {
+                    Ui.Field<RadioButton>(tip, "trayRadioButton").Checked = true;
+                    Ui.Click(tip, "okButton_Click");
+                });
+                Ui.Pump(300);
+                Assert.Equal("0", Saved("closeToTask"));
+                Assert.Equal(FormWindowState.Minimized, frame.WindowState);
+                Ui.Call(frame, "showDlgMenu_Click", null, null);
+                Ui.Pump(300);
+
+                Ui.Modal<CloseTip>(() => CloseButton(frame), tip =>
+                {
+                    Ui.Field<RadioButton>(tip, "exitRadioButton").Checked = true;
+                    Ui.Field<CheckBox>(tip, "rememberCheckBox").Checked = true;
+                    Ui.Click(tip, "okButton_Click");
+                });
+                Assert.Equal("1", Saved("closeToTask"));
+                Assert.True(frame.IsDisposed);
+            });
+        }
+
+        [Fact]
+        public void AutostartWritesAndDeletesTheRunValue()
+        {
+            Ui.Run(() =>
+            {
+                // Windows always has this key; Mono's registry starts empty
+                Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").Close();
+                var frame = App.Start();
+                Settings(frame, form => Ui.Field<CheckBox>(form, "autoStartCheckBox").Checked = true);
+                Assert.Equal("True", Saved("autoStart"));
+                using (var run = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run"))
+                    Assert.Equal(Application.ExecutablePath, run.GetValue("RaldaBex"));
+
+                Settings(frame, form => Ui.Field<CheckBox>(form, "autoStartCheckBox").Checked = false);
+                using (var run = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run"))
+                    Assert.Null(run.GetValue("RaldaBex"));
+                frame.Dispose();
+            });
+        }
+
+        private static void Skin(string id, Color colour)
+        {
+            string dir = App.Path + "Theme\\" + id;
+            Directory.CreateDirectory(dir);
+            foreach (string name in new[] { "photo.png", "portrait_mask.png" })
+            {
+                using (var img = new Bitmap(20, 20))
+                {
+                    using (var g = Graphics.FromImage(img)) g.Clear(colour);
+                    using (var file = File.Create(dir + "\\" + name)) img.Save(file, ImageFormat.Png);
+                }
+            }
+        }
+
+        [Fact]
+        public void ASkinIsChosenFromTheThemeFoldersAndLoadedAtTheNextStart()
+        {
+            Ui.Run(() =>
+            {
+                var frame = App.Start();
+                Ui.Modal<SkinForm>(() => Ui.Call(frame, "SystemButtonManager_SkinEvent"), form =>
+                {
+                    Assert.Equal("没有可用的皮肤", Ui.Field<Label>(form, "tipLabel").Text);
+                });
+                Skin("a", Color.Red);
+                Skin("b", Color.Green);
+                Ui.Modal<SkinForm>(() => Ui.Call(frame, "SystemButtonManager_SkinEvent"), form =>
+                {
+                    var list = Ui.Field<ListBox>(form, "skinListBox");
+                    Assert.Equal(new object[] { "a", "b" }, new System.Collections.ArrayList(list.Items).ToArray());
+                    list.SelectedIndex = 1;
+                    Ui.Click(form, "applyButton_Click");
+                });
+                Assert.Equal("b", Saved("currentSkin"));
+                frame.Dispose();
+
+                frame = App.Start();
+                Assert.Equal(Color.Green.ToArgb(), ((Bitmap)AllGlobalData.photo).GetPixel(5, 5).ToArgb());
+                frame.Dispose();
+            });
+        }
+
+        [Fact]
+        public void TheUpdateCheckOffersOnlyANewerVersion()
+        {
+            Ui.Run(() =>
+            {
+                var frame = App.Start();
+                Assert.Equal(new[] { "您已经是最新版本了" }, Ui.Answering(DialogResult.OK, () => Ui.Call(frame, "checkUpdateToolStripMenuItem_Click", null, null)));
+
+                GameBox.Restart("9.0.0.0");
+                var said = Ui.Answering(DialogResult.Yes, () => Ui.Call(frame, "checkUpdateToolStripMenuItem_Click", null, null));
+                Assert.Single(said);
+                Assert.StartsWith("检测到新版本", said[0]);
+                // update.exe, the product's own updater, is not here: its failed start is logged
+                Assert.Contains("MainFrame.updateOpreation -- catch --", GameBox.Output);
+                frame.Dispose();
+            });
+        }
+
+        [Fact]
+        public void AboutShowsTheVersionTheUpdateCheckCompares()
+        {
+            Ui.Run(() =>
+            {
+                var frame = App.Start();
+                string version = System.Diagnostics.FileVersionInfo.GetVersionInfo(typeof(MainFrame).Assembly.Location).FileVersion;
+                Ui.Modal<AboutForm>(() => Ui.Call(frame, "aboutToolStripMenuItem_Click", null, null), about =>
+                {
+                    Assert.Contains("星辰游戏盒子", Ui.Field<Label>(about, "nameLabel").Text);
+                    Assert.Contains(version, Ui.Field<Label>(about, "versionLabel").Text);
+                });
+                frame.Dispose();
+            });
+        }
+
+        [Fact]
+        public void ExitFromTheMenuEndsTheProgram()
+        {
+            Ui.Run(() =>
+            {
+                var frame = App.Start();
+                Ui.Call(frame, "exitToolStripMenuItem_Click", null, null);
+                Assert.True(frame.IsDisposed);
+                Assert.False(Ui.Field<System.Timers.Timer>(frame, "userStatusChecked").Enabled);
+            });
+        }
+    }
+}
