@@ -1,0 +1,82 @@
+using CoreAudio;
+using RaldaBex.Common;
+using RaldaBex.Common.HttpManager;
+using RaldaBex.Source.MyControl;
+using Xunit;
+
+namespace RaldaBex.Tests
+{
+    [Collection("app")]
+    public class ServiceTests
+    {
+        public ServiceTests()
+        {
+            GameBox.Restart();
+            App.Fresh();
+        }
+
+        [Fact]
+        public void TheTimersTrimMemoryAndCheckEveryAccountsLoginEvery120Minutes()
+        {
+            Ui.Run(() =>
+            {
+                var frame = App.Start();
+                AccountTests.SignIn(frame, "player1", "pass123");
+                // another sign-in elsewhere makes this client's token stale
+                UserDoAction.UserLogin("player1", "pass123");
+                for (int minute = 1; minute < 120; minute++)
+                    Ui.Call(frame, "UserStatusChecked_Elapsed", null, null);
+                Assert.DoesNotContain("UserLoginStateChecked", GameBox.Output);
+                Ui.Call(frame, "UserStatusChecked_Elapsed", null, null);
+                Assert.Contains("UserDoAction.UserLoginStateChecked -- catch -- logout", GameBox.Output);
+                Assert.Equal(0, Ui.Field<int>(frame, "timerCount"));
+                frame.Dispose();
+            });
+        }
+
+        [Fact]
+        public void ErrorsAreUploadedToTheServerLog()
+        {
+            AppBasicTool.SubmitLog(AppBasicTool.GetMethodInfo() + "磁盘已满");
+            Assert.Contains("ServiceTests.ErrorsAreUploadedToTheServerLog -- catch -- 磁盘已满", GameBox.Output);
+        }
+
+        [Fact]
+        public void SetMuteMutesTheDefaultRenderDevice()
+        {
+            Ui.Run(() =>
+            {
+                App.Start().Dispose();
+                var game = new GameView("xczj", "星辰战记");
+                var device = new MMDeviceEnumerator().GetDefaultAudioEndpoint(EDataFlow.eRender, ERole.eMultimedia);
+                game.SetMute(true);
+                Assert.True(device.AudioEndpointVolume.Mute);
+                game.SetMute(false);
+                Assert.False(device.AudioEndpointVolume.Mute);
+            });
+        }
+
+        [Fact]
+        public void PageTitlesAreCutAtTheFirstSeparatorAndToEightCharacters()
+        {
+            Assert.Equal("星辰战记", HttpTool.GetTitle("星辰战记_官方网站", false));
+            Assert.Equal("星辰游戏盒子会员...", HttpTool.GetTitle("星辰游戏盒子会员中心欢迎你", false));
+        }
+
+        [Fact]
+        public void LongRequestsAreEncryptedInChunksTheServerCanRead()
+        {
+            string name = new string('x', 200);
+            Assert.False(UserDoAction.UserCheck(name));
+            Assert.Null(UserDoAction.UserLogin(name, "pw"));
+        }
+
+        [Fact]
+        public void UnknownGamesAndServersAreNotFound()
+        {
+            Assert.Null(GameDoAction.getGameByHost("nosuchgame"));
+            Assert.Equal("仙境传说", GameDoAction.getGameBySid("s2").game_name);
+            Assert.Equal(2, GameDoAction.GetAllGame().Count);
+        }
+    }
+}
