@@ -36,6 +36,11 @@ namespace RaldaBex.Tests
                 Ui.Call(view, "Browserindex_DocumentTitleChanged", Ui.Field<WebBrowser>(view, "browser"), System.EventArgs.Empty);
                 Assert.Equal("游戏中心", tabs.TabPages[0].Text);
                 Assert.NotNull(tabs.HeadImg);
+
+                // the update check, 5 s after start
+                for (int i = 0; i < 80 && !GameBox.Output.Contains("action=check_update"); i++)
+                    Ui.Pump(100);
+                Assert.Contains("action=check_update", GameBox.Output);
                 frame.Dispose();
             });
         }

@@ -38,6 +38,7 @@ namespace RaldaBex.Tests
         public static void Restart(string version = null)
         {
             Stop();
+            lock (output) output.Clear();
             if (port == 0)
             {
                 TcpListener l = new TcpListener(IPAddress.Loopback, 0);
