@@ -7,6 +7,7 @@ PORT=${GAMEBOX_PORT:-18080}
 SERVER=stubs/GameBoxServer/bin/Debug/net48/GameBoxServer.exe
 APP=src/RaldaBex/bin/Debug/net48/RaldaBex.exe
 
+rm -f /tmp/gameboxserver.log
 mono "$SERVER" "$PORT" > /tmp/gameboxserver.log 2>&1 &
 SERVER_PID=$!
 trap 'kill $SERVER_PID 2>/dev/null' EXIT INT TERM
