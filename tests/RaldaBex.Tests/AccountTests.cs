@@ -16,7 +16,7 @@ namespace RaldaBex.Tests
     {
         public AccountTests()
         {
-            GameBox.Restart();
+            GameBox.Start();
             App.Fresh();
         }
 
@@ -126,7 +126,7 @@ namespace RaldaBex.Tests
                 var frame = App.Start();
                 var view = Ui.Field<MainWebView>(frame, "MainView");
                 var sign = Ui.Field<Label>(view, "usersign");
-                SignIn(frame, "player1", "pass123");
+                SignIn(frame, "player3", "pass789");
 
                 var said = Ui.Answering(DialogResult.OK, () => Ui.Click(view, "usersign_Click"));
                 Assert.Single(said);

@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -16,7 +17,7 @@ namespace RaldaBex.Tests
     {
         public MenuTests()
         {
-            GameBox.Restart();
+            GameBox.Start();
             App.Fresh();
         }
 
@@ -174,13 +175,18 @@ namespace RaldaBex.Tests
         {
             Ui.Run(() =>
             {
+                // the update checks of the windows started before have run
+                while (DateTime.Now < App.LastStart.AddSeconds(5.5))
+                    Ui.Pump(100);
                 var frame = App.Start();
                 Assert.Equal(new[] { "您已经是最新版本了" }, Ui.Answering(DialogResult.OK, () => Ui.Call(frame, "checkUpdateToolStripMenuItem_Click", null, null)));
 
-                GameBox.Restart("9.0.0.0");
-                var said = Ui.Answering(DialogResult.Yes, () => Ui.Call(frame, "checkUpdateToolStripMenuItem_Click", null, null));
-                Assert.Single(said);
-                Assert.StartsWith("检测到新版本", said[0]);
+                GameBox.WithVersion("9.0.0.0", () =>
+                {
+                    var said = Ui.Answering(DialogResult.Yes, () => Ui.Call(frame, "checkUpdateToolStripMenuItem_Click", null, null));
+                    Assert.Single(said);
+                    Assert.StartsWith("检测到新版本", said[0]);
+                });
                 // update.exe, the product's own updater, is not here: its failed start is logged
                 Assert.Contains("MainFrame.updateOpreation -- catch --", GameBox.Output);
                 frame.Dispose();

@@ -11,7 +11,7 @@ namespace RaldaBex.Tests
     {
         public ServiceTests()
         {
-            GameBox.Restart();
+            GameBox.Start();
             App.Fresh();
         }
 

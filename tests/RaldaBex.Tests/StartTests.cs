@@ -14,7 +14,7 @@ namespace RaldaBex.Tests
     {
         public StartTests()
         {
-            GameBox.Restart();
+            GameBox.Start();
             App.Fresh();
         }
 

@@ -12,19 +12,19 @@ using Xunit;
 namespace RaldaBex.Tests
 {
     /// <summary>
-    /// The GameBoxServer stand-in, started by the tests themselves. The client reaches it through
-    /// http_proxy, which Mono reads once, so the port stays the same across restarts.
+    /// The GameBoxServer stand-in, started once by the tests themselves and kept for the whole run:
+    /// the program's update check runs on its own thread 5 s after each start, so the server is
+    /// never away. The client reaches it through http_proxy.
     /// </summary>
     public static class GameBox
     {
         private static Process server;
-        private static int port;
         private static readonly List<string> output = new List<string>();
 
         static GameBox()
         {
-            AppDomain.CurrentDomain.DomainUnload += (s, e) => Stop();
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => Stop();
+            AppDomain.CurrentDomain.DomainUnload += (s, e) => Stop(server);
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Stop(server);
         }
 
         public static string Dir
@@ -32,59 +32,76 @@ namespace RaldaBex.Tests
             get { return AppDomain.CurrentDomain.BaseDirectory; }
         }
 
-        /// <summary>
-        /// Starts the stand-in with fresh data; version replaces the data file's current version.
-        /// </summary>
-        public static void Restart(string version = null)
+        public static void Start()
         {
-            Stop();
-            lock (output) output.Clear();
-            if (port == 0)
+            if (server != null) return;
+            int port = FreePort();
+            Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
+            foreach (string line in File.ReadAllLines(Path.Combine(Dir, "TestKey.txt")))
             {
-                TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-                l.Start();
-                port = ((IPEndPoint)l.LocalEndpoint).Port;
-                l.Stop();
-                Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + port);
-                foreach (string line in File.ReadAllLines(Path.Combine(Dir, "TestKey.txt")))
-                {
-                    if (line.StartsWith("public="))
-                        Environment.SetEnvironmentVariable("RALDABEX_PUBLICKEY", line.Substring(7));
-                }
+                if (line.StartsWith("public="))
+                    Environment.SetEnvironmentVariable("RALDABEX_PUBLICKEY", line.Substring(7));
             }
-            string data = Path.Combine(Dir, "data.json");
-            if (version != null)
+            server = Launch(port, Path.Combine(Dir, "data.json"));
+        }
+
+        /// <summary>
+        /// Runs action with the client pointed at a second stand-in whose current version is
+        /// version; the program's own update-check threads must not run meanwhile.
+        /// </summary>
+        public static void WithVersion(string version, Action action)
+        {
+            string data = Path.Combine(Dir, "data-" + version + ".json");
+            File.WriteAllText(data, File.ReadAllText(Path.Combine(Dir, "data.json")).Replace("\"version\": \"1.0.0.0\"", "\"version\": \"" + version + "\""));
+            int port = FreePort();
+            Process other = Launch(port, data);
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", port);
+            try { action(); }
+            finally
             {
-                string copy = Path.Combine(Dir, "data-" + version + ".json");
-                File.WriteAllText(copy, File.ReadAllText(data).Replace("\"version\": \"1.0.0.0\"", "\"version\": \"" + version + "\""));
-                data = copy;
+                WebRequest.DefaultWebProxy = proxy;
+                Stop(other);
             }
+        }
+
+        private static int FreePort()
+        {
+            TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            int port = ((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
+        }
+
+        private static Process Launch(int port, string data)
+        {
             ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(Dir, "GameBoxServer.exe") + "\" " + port + " \"" + data + "\"");
             psi.UseShellExecute = false;
             psi.RedirectStandardOutput = true;
             psi.RedirectStandardError = true;
             ManualResetEvent ready = new ManualResetEvent(false);
-            server = Process.Start(psi);
-            server.OutputDataReceived += (s, e) =>
+            Process p = Process.Start(psi);
+            p.OutputDataReceived += (s, e) =>
             {
                 if (e.Data == null) return;
                 lock (output) output.Add(e.Data);
                 if (e.Data.Contains("listening")) ready.Set();
             };
-            server.ErrorDataReceived += (s, e) => { };
-            server.BeginOutputReadLine();
-            server.BeginErrorReadLine();
+            p.ErrorDataReceived += (s, e) => { };
+            p.BeginOutputReadLine();
+            p.BeginErrorReadLine();
             Assert.True(ready.WaitOne(20000), "GameBoxServer did not start");
+            return p;
         }
 
-        public static void Stop()
+        private static void Stop(Process p)
         {
-            if (server != null && !server.HasExited)
+            if (p != null && !p.HasExited)
             {
-                server.Kill();
-                server.WaitForExit();
+                p.Kill();
+                p.WaitForExit();
             }
-            server = null;
         }
 
         /// <summary>
@@ -262,8 +279,14 @@ namespace RaldaBex.Tests
             AllGlobalData.setting.currentSkin = "";
         }
 
+        /// <summary>
+        /// When the program last started: its update check follows 5 s later.
+        /// </summary>
+        public static DateTime LastStart;
+
         public static MainFrame Start()
         {
+            LastStart = DateTime.Now;
             MainFrame frame = new MainFrame();
             frame.Show();
             Ui.Pump(200);

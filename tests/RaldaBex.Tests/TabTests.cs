@@ -21,7 +21,7 @@ namespace RaldaBex.Tests
 
         public TabTests()
         {
-            GameBox.Restart();
+            GameBox.Start();
             App.Fresh();
         }
 

@@ -14,7 +14,7 @@ namespace RaldaBex.Tests
     {
         public WindowTests()
         {
-            GameBox.Restart();
+            GameBox.Start();
             App.Fresh();
         }
 
