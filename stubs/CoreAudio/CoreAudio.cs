@@ -35,7 +35,7 @@ namespace CoreAudio
                 MMDevice device;
                 if (!devices.TryGetValue(id, out device))
                 {
-                    device = new MMDevice(id);
+                    device = new MMDevice();
                     devices.Add(id, device);
                 }
                 return device;
@@ -45,13 +45,10 @@ namespace CoreAudio
 
     public class MMDevice
     {
-        internal MMDevice(string id)
+        internal MMDevice()
         {
-            ID = id;
             AudioEndpointVolume = new AudioEndpointVolume();
         }
-
-        public string ID { get; private set; }
 
         public AudioEndpointVolume AudioEndpointVolume { get; private set; }
     }
