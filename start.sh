@@ -17,6 +17,9 @@ for i in $(seq 1 50); do
 done
 
 export MONO_IOMAP=all
+export FONTCONFIG_FILE="$PWD/fonts.conf"
+# Windows always has the Run key that 开机启动 writes to; Mono's registry starts empty.
+mkdir -p "$HOME/.mono/registry/CurrentUser/software/microsoft/windows/currentversion/run"
 export http_proxy=http://127.0.0.1:$PORT
 export RALDABEX_PUBLICKEY=$(sed -n 's/^public=//p' stubs/GameBoxServer/TestKey.txt)
 if [ -n "$DISPLAY" ]; then

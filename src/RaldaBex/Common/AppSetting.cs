@@ -81,12 +81,14 @@ namespace RaldaBex.Common
             XmlReadWrite rh = new XmlReadWrite();
 
             downloadPath = rh.ReadXmlFile("Key", "downloadPath", "Value", path, "RaldaBex.config");
-            // Only the exact text "True", as written by bool.ToString(), changes the field; "0"
-            // from a new file or any other value keeps the current value.
-            if (rh.ReadXmlFile("Key", "enableBoss", "Value", path, "RaldaBex.config").Equals("True"))
+            // "True" or "False", as written by bool.ToString(), sets the field; "0" from a new
+            // file or any other value keeps the current value.
+            string boss = rh.ReadXmlFile("Key", "enableBoss", "Value", path, "RaldaBex.config");
+            if (boss.Equals("True") || boss.Equals("False"))
             {
-                enableBoss = true;
+                enableBoss = boss.Equals("True");
             }
+            autoStart = rh.ReadXmlFile("Key", "autoStart", "Value", path, "RaldaBex.config").Equals("True");
             // Values other than "0", "1" or "2" leave closeToTask unchanged.
             switch (rh.ReadXmlFile("Key", "closeToTask", "Value", path, "RaldaBex.config"))
             {
