@@ -81,15 +81,21 @@ namespace RaldaBex.Tests
         }
 
         [Fact]
-        public void SwitchingAccountKeepsThePreviousOneAsAListedAccount()
+        public void SwitchingAccountKeepsThePreviousOneAsAListedAccountAndPagesCarryTheNewOne()
         {
             Ui.Run(() =>
             {
                 var frame = App.Start();
+                var tabs = Ui.Field<TabControlEx>(frame, "tabControlEx");
+                var view = Ui.Field<MainWebView>(frame, "MainView");
                 SignIn(frame, "player1", "pass123");
+                Ui.Click(view, "usernameText_Click");
+                Assert.Equal("player1", Ui.Field<UserBean>(tabs.SelectedTab.Controls[0], "curUser").user_name);
                 Ui.Call(frame, "ChangeMenuItem_Click", null, null);
                 Assert.Empty(LogIn("player3", "pass789"));
 
+                Ui.Click(view, "usernameText_Click");
+                Assert.Equal("player3", Ui.Field<UserBean>(tabs.SelectedTab.Controls[0], "curUser").user_name);
                 Assert.Equal("player3", AllGlobalData.curuser.user_name);
                 Assert.Equal(1, UserDaoAction.selectUser(App.Path, "player1").list_rank);
                 Assert.Equal("player3", UserDaoAction.getCurUser(App.Path).user_name);
@@ -162,6 +168,12 @@ namespace RaldaBex.Tests
                     Assert.Equal(new[] { "账号或密码错误" }, Ui.Answering(DialogResult.OK, () => Ui.Click(small, "addButton_Click")));
                     pass.Text = "pass456";
                     Ui.Click(small, "addButton_Click");
+                    // a listed account is not signed in again, so its token stays valid
+                    UserBean player2 = AllGlobalData.userlist[1];
+                    name.Text = "player2";
+                    pass.Text = "pass456";
+                    Ui.Click(small, "addButton_Click");
+                    Assert.True(UserDoAction.UserLoginStateChecked(player2.user_id, player2.user_token));
                     name.Text = "newcomer";
                     pass.Text = "secret";
                     Ui.Click(small, "addButton_Click");

@@ -111,6 +111,15 @@ namespace RaldaBex.Source.Forms
                 return;
             }
 
+            //已在列表中的账号不再添加
+            foreach (UserBean u in AllGlobalData.userlist)
+            {
+                if (u.user_name.Equals(name))
+                {
+                    return;
+                }
+            }
+
             if (!UserDoAction.UserCheck(name))
             {
                 //注册新账号
@@ -125,15 +134,6 @@ namespace RaldaBex.Source.Forms
             {
                 MessageBox.Show("账号或密码错误", "盒子提示");
                 return;
-            }
-
-            //已在列表中的账号不再添加
-            foreach (UserBean u in AllGlobalData.userlist)
-            {
-                if (u.user_name.Equals(user.user_name))
-                {
-                    return;
-                }
             }
             UserDaoAction.insertSmallUser(AllGlobalData.AppPath, AllGlobalData.curuser.user_id, user);
             AllGlobalData.userlist.Add(user);

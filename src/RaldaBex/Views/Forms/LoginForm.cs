@@ -63,6 +63,7 @@ namespace RaldaBex.Views.Forms
 
             user.isOnline = "online";
             AllGlobalData.curuser = user;
+            AllGlobalData.targetUser = user;
             AllGlobalData.userlist.Clear();
             AllGlobalData.userlist.Add(user);
             //2：当前登录账号，下次启动时自动登录
