@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
 using Microsoft.Win32;
@@ -109,63 +108,91 @@ namespace RaldaBex.Tests
         }
 
         [Fact]
-        public void AutostartWritesAndDeletesTheRunValue()
+        public void AutostartAndBossKeyOffAreReadBackAtTheNextStartAndTheRunValueFollows()
         {
             Ui.Run(() =>
             {
-                // Windows always has this key; Mono's registry starts empty
+                // Windows always has this key; Mono's registry starts empty (start.sh makes it too)
                 Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").Close();
                 var frame = App.Start();
-                Settings(frame, form => Ui.Field<CheckBox>(form, "autoStartCheckBox").Checked = true);
+                Settings(frame, form =>
+                {
+                    Ui.Field<CheckBox>(form, "autoStartCheckBox").Checked = true;
+                    Ui.Field<CheckBox>(form, "bossCheckBox").Checked = false;
+                });
                 Assert.Equal("True", Saved("autoStart"));
                 using (var run = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run"))
                     Assert.Equal(Application.ExecutablePath, run.GetValue("RaldaBex"));
+                frame.Dispose();
 
-                Settings(frame, form => Ui.Field<CheckBox>(form, "autoStartCheckBox").Checked = false);
+                App.Restart();
+                frame = App.Start();
+                Assert.False(AllGlobalData.setting.enableBoss);
+                Settings(frame, form =>
+                {
+                    Assert.False(Ui.Field<CheckBox>(form, "bossCheckBox").Checked);
+                    Assert.True(Ui.Field<CheckBox>(form, "autoStartCheckBox").Checked);
+                    Ui.Field<CheckBox>(form, "autoStartCheckBox").Checked = false;
+                });
                 using (var run = Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run"))
                     Assert.Null(run.GetValue("RaldaBex"));
                 frame.Dispose();
             });
         }
 
-        private static void Skin(string id, Color colour)
+        private static readonly string Theme = Path.Combine(Application.StartupPath, "Theme");
+
+        /// <summary>
+        /// The build puts the shipped skins beside RaldaBex.exe; here the program's folder is the test host's.
+        /// </summary>
+        private static void ShippedSkins()
         {
-            string dir = App.Path + "Theme\\" + id;
-            Directory.CreateDirectory(dir);
-            foreach (string name in new[] { "photo.png", "portrait_mask.png" })
+            string shipped = Path.Combine(GameBox.Dir, "Theme");
+            foreach (string file in Directory.GetFiles(shipped, "*.png", SearchOption.AllDirectories))
             {
-                using (var img = new Bitmap(20, 20))
-                {
-                    using (var g = Graphics.FromImage(img)) g.Clear(colour);
-                    using (var file = File.Create(dir + "\\" + name)) img.Save(file, ImageFormat.Png);
-                }
+                string to = Theme + file.Substring(shipped.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(to));
+                File.Copy(file, to, true);
             }
         }
 
-        [Fact]
-        public void ASkinIsChosenFromTheThemeFoldersAndLoadedAtTheNextStart()
+        private static Color SkinColour(string id)
         {
+            using (var photo = new Bitmap(Path.Combine(Theme, id, "photo.png")))
+                return photo.GetPixel(5, 5);
+        }
+
+        [Fact]
+        public void ASkinIsChosenFromTheShippedThemeFoldersAndLoadedAtTheNextStart()
+        {
+            ShippedSkins();
             Ui.Run(() =>
             {
                 var frame = App.Start();
-                Ui.Modal<SkinForm>(() => Ui.Call(frame, "SystemButtonManager_SkinEvent"), form =>
-                {
-                    Assert.Equal("没有可用的皮肤", Ui.Field<Label>(form, "tipLabel").Text);
-                });
-                Skin("a", Color.Red);
-                Skin("b", Color.Green);
+                Assert.Equal(SkinColour("0").ToArgb(), ((Bitmap)AllGlobalData.photo).GetPixel(5, 5).ToArgb());
                 Ui.Modal<SkinForm>(() => Ui.Call(frame, "SystemButtonManager_SkinEvent"), form =>
                 {
                     var list = Ui.Field<ListBox>(form, "skinListBox");
-                    Assert.Equal(new object[] { "a", "b" }, new System.Collections.ArrayList(list.Items).ToArray());
+                    Assert.Equal(new object[] { "0（当前）", "1" }, new System.Collections.ArrayList(list.Items).ToArray());
                     list.SelectedIndex = 1;
                     Ui.Click(form, "applyButton_Click");
                 });
-                Assert.Equal("b", Saved("currentSkin"));
+                Assert.Equal("1", Saved("currentSkin"));
                 frame.Dispose();
 
                 frame = App.Start();
-                Assert.Equal(Color.Green.ToArgb(), ((Bitmap)AllGlobalData.photo).GetPixel(5, 5).ToArgb());
+                Assert.NotEqual(SkinColour("0"), SkinColour("1"));
+                Assert.Equal(SkinColour("1").ToArgb(), ((Bitmap)AllGlobalData.photo).GetPixel(5, 5).ToArgb());
+
+                Directory.Move(Theme, Theme + ".away");
+                try
+                {
+                    Ui.Modal<SkinForm>(() => Ui.Call(frame, "SystemButtonManager_SkinEvent"), form =>
+                    {
+                        Assert.Equal("没有可用的皮肤", Ui.Field<Label>(form, "tipLabel").Text);
+                    });
+                }
+                finally { Directory.Move(Theme + ".away", Theme); }
                 frame.Dispose();
             });
         }

@@ -261,14 +261,21 @@ namespace RaldaBex.Tests
         }
 
         /// <summary>
-        /// No database, no settings, nobody signed in: a first start. The program's static state
-        /// lives as long as the process, so it is put back as a new process would have it.
+        /// No database, no settings, nobody signed in: a first start.
         /// </summary>
         public static void Fresh()
         {
             if (Directory.Exists(Path + "Data")) Directory.Delete(Path + "Data", true);
             if (File.Exists(Path + "RaldaBex.config")) File.Delete(Path + "RaldaBex.config");
-            if (Directory.Exists(Path + "Theme")) Directory.Delete(Path + "Theme", true);
+            Restart();
+        }
+
+        /// <summary>
+        /// The program's static state lives as long as the process, so before a start it is put
+        /// back as a new process would have it; the files stay.
+        /// </summary>
+        public static void Restart()
+        {
             AllGlobalData.userlist.Clear();
             AllGlobalData.curuser = null;
             AllGlobalData.targetUser = null;
