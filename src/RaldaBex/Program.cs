@@ -74,8 +74,8 @@ namespace RaldaBex
         var app = new DemoApp();
         var exitCode = CefRuntime.ExecuteProcess(mainArgs, app, IntPtr.Zero);
         // ExecuteProcess returns -1 only in the main browser process; any other value means this
-        // run is a CEF helper process.
-        if (exitCode != -1) return exitCode;
+        // run is a CEF helper process, which ends here with that exit code.
+        if (exitCode != -1) Environment.Exit(exitCode);
 
         // 初始化CEF设置
         var settings = new CefSettings()

@@ -48,6 +48,8 @@ namespace RaldaBex.Tests
 
                 Assert.Equal(new[] { "请输入账号和密码" }, LogIn("player1", ""));
                 Assert.Equal(new[] { "账号或密码错误" }, LogIn("player1", "wrong"));
+                // a password that only begins with the right one, followed by a form's "&"
+                Assert.Equal(new[] { "账号或密码错误" }, LogIn("player1", "pass123&"));
                 Assert.Equal("offline", AllGlobalData.curuser.isOnline);
 
                 Assert.Empty(LogIn("player1", "pass123"));
@@ -114,10 +116,12 @@ namespace RaldaBex.Tests
                 SignIn(frame, "player1", "pass123");
                 Ui.Click(view, "usernameText_Click");
                 Assert.Equal(2, tabs.TabCount);
+                var page = tabs.TabPages[1].Controls[0];
 
                 Ui.Call(frame, "LogoutMenuItem_Click", null, null);
                 Assert.Equal("offline", AllGlobalData.curuser.isOnline);
                 Assert.Equal(1, tabs.TabCount);
+                Assert.True(page.IsDisposed);
                 Assert.Equal("请登录", Ui.Field<Label>(view, "usernameText").Text);
                 Assert.Null(UserDaoAction.getCurUser(App.Path));
                 frame.Dispose();

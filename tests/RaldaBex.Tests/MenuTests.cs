@@ -56,8 +56,10 @@ namespace RaldaBex.Tests
                 Assert.Equal("2", Saved("closeToTask"));
                 Assert.Equal("False", Saved("enableBoss"));
 
+                var page = tabs.TabPages[1].Controls[0];
                 CloseButton(frame);
                 Assert.Equal(1, tabs.TabCount);
+                Assert.True(page.IsDisposed);
                 Assert.False(frame.ShowInTaskbar);
                 Assert.Equal(FormWindowState.Minimized, frame.WindowState);
                 Ui.Call(frame, "sysNotifyIcon_MouseClick", null, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0));
@@ -85,12 +87,15 @@ namespace RaldaBex.Tests
             Ui.Run(() =>
             {
                 var frame = App.Start();
+                Ui.Call(frame, "OpenNewUrlEventHandler", "http://www.gamebox.example/a.php");
+                var page = Ui.Field<TabControlEx>(frame, "tabControlEx").TabPages[1].Controls[0];
                 Ui.Modal<CloseTip>(() => CloseButton(frame), tip =>
                 {
                     Ui.Field<RadioButton>(tip, "trayRadioButton").Checked = true;
                     Ui.Click(tip, "okButton_Click");
                 });
                 Ui.Pump(300);
+                Assert.True(page.IsDisposed);
                 Assert.Equal("0", Saved("closeToTask"));
                 Assert.Equal(FormWindowState.Minimized, frame.WindowState);
                 Ui.Call(frame, "showDlgMenu_Click", null, null);
@@ -208,6 +213,8 @@ namespace RaldaBex.Tests
                 var frame = App.Start();
                 Assert.Equal(new[] { "您已经是最新版本了" }, Ui.Answering(DialogResult.OK, () => Ui.Call(frame, "checkUpdateToolStripMenuItem_Click", null, null)));
 
+                // a server that answers with no version number
+                GameBox.WithVersion("", () => Assert.Equal(new[] { "您已经是最新版本了" }, Ui.Answering(DialogResult.OK, () => Ui.Call(frame, "checkUpdateToolStripMenuItem_Click", null, null))));
                 GameBox.WithVersion("9.0.0.0", () =>
                 {
                     var said = Ui.Answering(DialogResult.Yes, () => Ui.Call(frame, "checkUpdateToolStripMenuItem_Click", null, null));

@@ -1,3 +1,4 @@
+using System.Net;
 using CoreAudio;
 using RaldaBex.Common;
 using RaldaBex.Common.HttpManager;
@@ -38,6 +39,9 @@ namespace RaldaBex.Tests
         public void ErrorsAreUploadedToTheServerLog()
         {
             AppBasicTool.SubmitLog(AppBasicTool.GetMethodInfo() + "磁盘已满");
+            // the stand-in's output reaches the tests on its own thread
+            for (int i = 0; i < 50 && !GameBox.Output.Contains("磁盘已满"); i++)
+                System.Threading.Thread.Sleep(100);
             Assert.Contains("ServiceTests.ErrorsAreUploadedToTheServerLog -- catch -- 磁盘已满", GameBox.Output);
         }
 
@@ -69,6 +73,8 @@ namespace RaldaBex.Tests
             string name = new string('x', 200);
             Assert.False(UserDoAction.UserCheck(name));
             Assert.Null(UserDoAction.UserLogin(name, "pw"));
+            // Chinese text takes three bytes a character
+            Assert.Equal("false", HttpTool.doPost("http://www.gamebox.example/PCBox/boxInit.php", "datatype=user&sign=user_check&user_name=" + new string('星', 60) + "&key=" + AllGlobalData.keys));
         }
 
         [Fact]
@@ -77,6 +83,12 @@ namespace RaldaBex.Tests
             Assert.Null(GameDoAction.getGameByHost("nosuchgame"));
             Assert.Equal("仙境传说", GameDoAction.getGameBySid("s2").game_name);
             Assert.Equal(2, GameDoAction.GetAllGame().Count);
+
+            // no network: nothing listens on port 1
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", 1);
+            try { Assert.Empty(GameDoAction.GetAllGame()); }
+            finally { WebRequest.DefaultWebProxy = proxy; }
         }
     }
 }

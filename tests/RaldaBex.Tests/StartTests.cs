@@ -60,6 +60,13 @@ namespace RaldaBex.Tests
                 Assert.Equal("online", AllGlobalData.curuser.isOnline);
                 Assert.Equal(new[] { "player1", "player2" }, AllGlobalData.userlist.ConvertAll(u => u.user_name).ToArray());
                 frame.Dispose();
+
+                // a database file without its tables starts signed out
+                File.WriteAllBytes(App.Path + "Data\\User_data.db", new byte[0]);
+                App.Restart();
+                frame = App.Start();
+                Assert.Equal("offline", AllGlobalData.curuser.isOnline);
+                frame.Dispose();
             });
         }
     }

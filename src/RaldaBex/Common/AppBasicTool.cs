@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Microsoft.Win32;
@@ -23,18 +24,22 @@ namespace RaldaBex.Common
                 {
                     g.SmoothingMode = SmoothingMode.HighQuality;
                     using (GraphicsPath gp = new GraphicsPath())
+                    using (TextureBrush brush = new TextureBrush(tmpImg))
                     {
                         gp.AddEllipse(0, 0, tmpImg.Width, tmpImg.Height);
-                        g.FillPath(new TextureBrush(tmpImg), gp);
+                        g.FillPath(brush, gp);
                     }
-                    g.FillEllipse(new TextureBrush(tmpImg), 0, 0, tmpImg.Width, tmpImg.Height); 
+                    using (TextureBrush brush = new TextureBrush(tmpImg))
+                    {
+                        g.FillEllipse(brush, 0, 0, tmpImg.Width, tmpImg.Height);
+                    }
                 }
                 return photo;
             }
         }
         public static Color GetTitleColor(Bitmap bitmap,int x,int y) { 
             Color pixelColor = bitmap.GetPixel(x, y);
-            int a = pixelColor.A>128?0:255;
+            int a = 255;
             int r = pixelColor.R > 128 ? 0 : 255;
             int g = pixelColor.G > 128 ? 0 : 255;
             int b = pixelColor.B > 128 ? 0 : 255; 
@@ -125,6 +130,7 @@ namespace RaldaBex.Common
             {
 
             }
+            runRegKey.Close();
         }
         //修改注册表
         public static void WriteIeReg(string appname, string value)
@@ -140,6 +146,9 @@ namespace RaldaBex.Common
                 RegistryKey R4 = R3.OpenSubKey("FEATURE_BROWSER_EMULATION", true);
                 R4.SetValue(appname, value, RegistryValueKind.DWord);
                 R4.Close();
+                R3.Close();
+                R2.Close();
+                R1.Close();
             }
             catch
             {
@@ -151,9 +160,10 @@ namespace RaldaBex.Common
             string url = "http://www.gamebox.example/pcbox/index.php?type=open&action=check_update";
             version = HttpTool.doGet(url);
             System.Reflection.AssemblyFileVersionAttribute assemblyVersion = (System.Reflection.AssemblyFileVersionAttribute)Attribute.GetCustomAttribute(System.Reflection.Assembly.GetExecutingAssembly(), typeof(System.Reflection.AssemblyFileVersionAttribute));
-            Version newVersion = new Version(version);
+            Version newVersion;
             Version curVersion = new Version(assemblyVersion.Version);
-            if (newVersion>curVersion) {
+            // 服务器不可达或返回的不是版本号时，按没有新版本处理
+            if (Version.TryParse(version, out newVersion) && newVersion>curVersion) {
                 return true;
             }
             return false;
@@ -162,7 +172,7 @@ namespace RaldaBex.Common
         public static void SubmitLog(string logString)
         {
             DateTime date = DateTime.Now;
-            HttpTool.doGet("http://www.gamebox.example/pcbox/index.php?type=open&action=log&log=" + date.ToString("yyyy-MM-dd HH:mm:ss")+" -- "+logString);
+            HttpTool.doGet("http://www.gamebox.example/pcbox/index.php?type=open&action=log&log=" + WebUtility.UrlEncode(date.ToString("yyyy-MM-dd HH:mm:ss")+" -- "+logString));
         }
         //返回log内容
         public static string GetMethodInfo() { 

@@ -49,7 +49,7 @@ namespace RaldaBex.Common.DataBaseManager
                 DB.connectToDatabase(path, @"Data\User_data.db");
                 string sql = "select game_id, game_name, game_host, game_type from game where game_host=@game_host";
                 System.Data.SQLite.SQLiteDataReader reader = DB.ExecuteRead(sql, Param("@game_host", game_host));
-                while (reader.Read())
+                while (reader != null && reader.Read())
                 {
                     game = new GameBean();
                     game.game_id = reader.GetString(0);
@@ -57,7 +57,7 @@ namespace RaldaBex.Common.DataBaseManager
                     game.game_host = reader.GetString(2);
                     game.game_type = reader.GetString(3);
                 }
-                reader.Close();
+                if (reader != null) reader.Close();
                 DB.closeToDatabase();
             }
             return game;

@@ -55,7 +55,7 @@ namespace RaldaBex.Common.DataBaseManager
                 db.connectToDatabase(path, "Data\\User_data.db");
                 string sql = "select user_id, user_name, user_pass, user_nick, user_email, list_rank from user where user_name='" + escapeSql(user_name) + "'";
                 SQLiteDataReader reader = db.ExecuteRead(sql);
-                while (reader.Read())
+                while (reader != null && reader.Read())
                 {
                     user = new UserBean();
                     user.user_id = reader.GetString(0);
@@ -65,7 +65,7 @@ namespace RaldaBex.Common.DataBaseManager
                     user.user_email = reader.GetString(4);
                     user.list_rank = reader.GetInt32(5);
                 }
-                reader.Close();
+                if (reader != null) reader.Close();
                 db.closeToDatabase();
             }
             return user;
@@ -92,7 +92,7 @@ namespace RaldaBex.Common.DataBaseManager
                 db.connectToDatabase(path, "Data\\User_data.db");
                 string sql = "select user_id, user_name, user_pass, user_nick, user_email, list_rank from user where list_rank=2";
                 SQLiteDataReader reader = db.ExecuteRead(sql);
-                while (reader.Read())
+                while (reader != null && reader.Read())
                 {
                     user = new UserBean();
                     user.user_id = reader.GetString(0);
@@ -102,7 +102,7 @@ namespace RaldaBex.Common.DataBaseManager
                     user.user_email = reader.GetString(4);
                     user.list_rank = reader.GetInt32(5);
                 }
-                reader.Close();
+                if (reader != null) reader.Close();
                 db.closeToDatabase();
             }
             return user;
@@ -118,7 +118,7 @@ namespace RaldaBex.Common.DataBaseManager
                 db.connectToDatabase(path, "Data\\User_data.db");
                 string sql = "select user_id, user_name, user_pass, user_nick, user_email, list_rank from user";
                 SQLiteDataReader reader = db.ExecuteRead(sql);
-                while (reader.Read())
+                while (reader != null && reader.Read())
                 {
                     user = new UserBean();
                     user.user_id = reader.GetString(0);
@@ -129,7 +129,7 @@ namespace RaldaBex.Common.DataBaseManager
                     user.list_rank = reader.GetInt32(5);
                     users.Add(user);
                 }
-                reader.Close();
+                if (reader != null) reader.Close();
                 db.closeToDatabase();
             }
             return users;
@@ -167,7 +167,7 @@ namespace RaldaBex.Common.DataBaseManager
                 db.connectToDatabase(path, "Data\\User_data.db");
                 string sql = "select user_id, user_name, user_pass, user_nick, user_email from smalluser where user_name='" + escapeSql(user_name) + "'";
                 SQLiteDataReader reader = db.ExecuteRead(sql);
-                while (reader.Read())
+                while (reader != null && reader.Read())
                 {
                     user = new UserBean();
                     user.user_id = reader.GetString(0);
@@ -176,7 +176,7 @@ namespace RaldaBex.Common.DataBaseManager
                     user.user_nick = reader.GetString(3);
                     user.user_email = reader.GetString(4);
                 }
-                reader.Close();
+                if (reader != null) reader.Close();
                 db.closeToDatabase();
             }
             return user;
@@ -192,7 +192,7 @@ namespace RaldaBex.Common.DataBaseManager
                 db.connectToDatabase(path, "Data\\User_data.db");
                 string sql = "select user_id, user_name, user_pass, user_nick, user_email from smalluser where main_id='" + escapeSql(main_id) + "'";
                 SQLiteDataReader reader = db.ExecuteRead(sql);
-                while (reader.Read())
+                while (reader != null && reader.Read())
                 {
                     user = new UserBean();
                     user.user_id = reader.GetString(0);
@@ -202,7 +202,7 @@ namespace RaldaBex.Common.DataBaseManager
                     user.user_email = reader.GetString(4);
                     users.Add(user);
                 }
-                reader.Close();
+                if (reader != null) reader.Close();
                 db.closeToDatabase();
             }
             return users;

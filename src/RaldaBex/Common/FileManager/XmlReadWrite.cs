@@ -121,9 +121,10 @@ namespace RaldaBex.Common.FileManager
                         // one throws NullReferenceException here.
                         if (xn.Attributes["Name"].InnerText == machine[1])//存在相同主机名
                         {
-                            // Only the first child of the host element is overwritten; the data
-                            // attribute keeps its old value on this path.
+                            // The first child of the host element and its data attribute take the
+                            // new values, as on the other paths.
                             xn.ChildNodes[0].InnerText = data[1];                            
+                            xn.Attributes["data"].InnerText = ghostname;
                             xmlDoc.Save(path + filename);//保存文档
                             tag = 1;
                             return tag;

@@ -116,7 +116,7 @@ namespace RaldaBex.Common.Files
                 //返回数据集
                 SQLiteDataReader reader = downdb.ExecuteRead(sql);
                 //读取数据
-                while (reader.Read())
+                while (reader != null && reader.Read())
                 {
                     //NOW
                     downdata[0] = Convert.ToString(reader.GetInt32(0));
@@ -126,7 +126,7 @@ namespace RaldaBex.Common.Files
                     downdata[2] = reader.GetString(2);
                 }
                 //关闭数据集
-                reader.Close();
+                if (reader != null) reader.Close();
                 //关闭数据库
                 downdb.closeToDatabase();
             }
@@ -159,7 +159,7 @@ namespace RaldaBex.Common.Files
                 SQLiteDataReader reader = downdb.ExecuteRead(sql);
                 // Rows arrive oldest first by file_time, which holds seconds since the Unix epoch,
                 // so the list keeps that order.
-                while (reader.Read())
+                while (reader != null && reader.Read())
                 {
                     //添加返回数据集
                     string[] data = new string[5];
@@ -174,7 +174,7 @@ namespace RaldaBex.Common.Files
                     downlist.AddLast(data);
                 }
                 //关闭数据集
-                reader.Close();
+                if (reader != null) reader.Close();
                 //关闭数据库
                 downdb.closeToDatabase();
             }

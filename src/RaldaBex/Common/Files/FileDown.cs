@@ -78,29 +78,29 @@ namespace RaldaBex.Common.Files
         }
         private void DownloadFile()//这是文件下载，涉及到断点续下
         {
+            Stream streamer = null;
+            Stream stream = null;
             try
             {
-                Stream streamer;
                 long fromPosition = totalDownloadedByte;//断点下栽的Position
                 // The main file is reopened only when both it and its ".temp" marker exist;
-                // otherwise a fresh ".temp" file is created and writing goes to it.
+                // otherwise the ".temp" file is opened, or created when missing, and writing goes
+                // to it, so bytes saved there by an earlier run are kept.
                 if (File.Exists(this.path + filename) && File.Exists(this.path + filename + ".temp"))
                 {
                     streamer = new FileStream(this.path + filename, FileMode.Open, FileAccess.ReadWrite);
                 }
                 else
                 {
-                    streamer = new FileStream(this.path + filename + ".temp", FileMode.Create, FileAccess.ReadWrite);
+                    streamer = new FileStream(this.path + filename + ".temp", FileMode.OpenOrCreate, FileAccess.ReadWrite);
                 }
                 HttpWebRequest myRequest = (HttpWebRequest)WebRequest.Create(url);//和上面有相同，只是继续下载数据。
-                // The range end is cast to Int32, so sizes above 2147483647 bytes overflow this
-                // conversion.
-                myRequest.AddRange(fromPosition, Convert.ToInt32(filesize));
+                myRequest.AddRange(fromPosition, filesize);
                 HttpWebResponse myResponse = (HttpWebResponse)myRequest.GetResponse();
                 // ContentLength here is only the remaining range, not the full size, and is not
                 // used further.
                 long totalDownloadedByteCache = myResponse.ContentLength;
-                Stream stream = myResponse.GetResponseStream();
+                stream = myResponse.GetResponseStream();
                 totalDownloadedByte = fromPosition;
                 byte[] b = new byte[4096];
                 int i = stream.Read(b, 0, b.Length);//读入数据
@@ -136,9 +136,11 @@ namespace RaldaBex.Common.Files
             }
             catch(Exception e)
             {
-                // Any network or file error is only logged; the record is still saved below with
-                // the bytes counted so far.
+                // Any network or file error is only logged; the streams are closed and the record
+                // is still saved below with the bytes counted so far.
                 HttpTool.SubmitLog(HttpTool.GetMethodInfo()+e.ToString());
+                if (stream != null) stream.Close();
+                if (streamer != null) streamer.Close();
             }
             //保存下载记录
             FileDonwManage.AddUpDownItem(AllGlobalData.AppPath, url, filename, titiles, totalDownloadedByte, filesize);

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Text;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
@@ -33,10 +34,12 @@ namespace RaldaBex.Common.HttpManager
             string returntext = "";
             RSACryptoServiceProvider rsa = new RSACryptoServiceProvider();
 
-            foreach (string cutText in Regex.Split(content, @"(?<=\G.{116})"))
+            // 按UTF-8字节分块，每块116字节，在1024位密钥PKCS#1填充允许的117字节之内
+            byte[] contentBytes = System.Text.Encoding.UTF8.GetBytes(content);
+            for (int start = 0; start < contentBytes.Length; start += 116)
             {
                 rsa.FromXmlString(RSAPublicKeyJava2DotNet(publickey));
-                byte[] cypherbytes = rsa.Encrypt(System.Text.Encoding.UTF8.GetBytes(cutText), false);
+                byte[] cypherbytes = rsa.Encrypt(contentBytes.Skip(start).Take(116).ToArray(), false);
                 returntext += Convert.ToBase64String(cypherbytes).Replace("+", "%2B").Replace("/", "%2F") + ",";
             }
             return returntext.Substring(0, returntext.Length - 1);

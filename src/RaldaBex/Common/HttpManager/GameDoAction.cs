@@ -18,7 +18,8 @@ namespace RaldaBex.Common.HttpManager
                 temp = HttpTool.doGet(url);
                 if (temp != "query is empty" && temp != "action file is not exists")
                 {
-                    games = JsonConvert.DeserializeObject<List<GameBean>>(temp);
+                    // 网络失败时 doGet 返回空串，反序列化得到 null，此时仍返回空列表
+                    games = JsonConvert.DeserializeObject<List<GameBean>>(temp) ?? games;
                 }
             }
             catch (Exception ex)

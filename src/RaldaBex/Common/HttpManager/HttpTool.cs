@@ -62,7 +62,7 @@ namespace RaldaBex.Common.HttpManager
                 httpWebRequest.Accept = "text/json,*/*;q=0.5";
                 httpWebRequest.Headers.Add("Accept-Charset", "utf-8;q=0.7,*;q=0.7");
                 httpWebRequest.Headers.Add("Accept-Encoding", "gzip, deflate, x-gzip, identity; q=0.9");
-                httpWebRequest.AutomaticDecompression = DecompressionMethods.GZip;
+                httpWebRequest.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 httpWebRequest.Timeout = 6000;
 
                 HttpWebResponse httpWebResponse = (HttpWebResponse)httpWebRequest.GetResponse();
@@ -73,7 +73,11 @@ namespace RaldaBex.Common.HttpManager
             }
             catch (Exception ex)
             {
-                AppBasicTool.SubmitLog(AppBasicTool.GetMethodInfo() + ex.ToString());
+                // 上传日志本身失败时不再上传，否则服务器不可达时 SubmitLog 与 doGet 互相调用不止
+                if (!url.Contains("action=log&"))
+                {
+                    AppBasicTool.SubmitLog(AppBasicTool.GetMethodInfo() + ex.ToString());
+                }
             }
             return returnValue;
         }

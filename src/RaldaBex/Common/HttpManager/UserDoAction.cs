@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using Newtonsoft.Json;
 using RaldaBex.Common;
 
@@ -21,7 +22,7 @@ namespace RaldaBex.Common.HttpManager
 
         public static UserBean UserLogin(string user_name, string user_pass)
         {
-            string body = "datatype=user&sign=user_login&user_name=" + user_name + "&user_pass=" + user_pass + "&key=" + AllGlobalData.keys;
+            string body = "datatype=user&sign=user_login&user_name=" + WebUtility.UrlEncode(user_name) + "&user_pass=" + WebUtility.UrlEncode(user_pass) + "&key=" + AllGlobalData.keys;
             UserBean user = null;
             try
             {
@@ -47,7 +48,7 @@ namespace RaldaBex.Common.HttpManager
 
         public static bool UserCheck(string user_name)
         {
-            string body = "datatype=user&sign=user_check&user_name=" + user_name + "&key=" + AllGlobalData.keys;
+            string body = "datatype=user&sign=user_check&user_name=" + WebUtility.UrlEncode(user_name) + "&key=" + AllGlobalData.keys;
             try
             {
                 string temp = HttpTool.doPost("http://www.gamebox.example/PCBox/boxInit.php", body);
@@ -66,7 +67,7 @@ namespace RaldaBex.Common.HttpManager
 
         public static bool UserRegister(string user_name, string user_pass)
         {
-            string body = "datatype=user&sign=user_register&user_name=" + user_name + "&user_pass=" + user_pass + "&user_large_id=" + AllGlobalData.curuser.user_id +"&key=" + AllGlobalData.keys;
+            string body = "datatype=user&sign=user_register&user_name=" + WebUtility.UrlEncode(user_name) + "&user_pass=" + WebUtility.UrlEncode(user_pass) + "&user_large_id=" + AllGlobalData.curuser.user_id +"&key=" + AllGlobalData.keys;
             try
             {
                 string temp = HttpTool.doPost("http://www.gamebox.example/PCBox/boxInit.php", body);

@@ -1,6 +1,7 @@
 using RaldaBex.Common;
 using RaldaBex.Common.HttpManager;
 using System;
+using System.Net;
 using System.ComponentModel;
 using WebJSEvent = RaldaBex.Common.JavaScriptEvent;
 using System.Drawing;
@@ -126,7 +127,8 @@ namespace RaldaBex.Source.MyControl
                 }
                 catch (Exception e)
                 {
-
+                    // 头像取不到时放一张空白图，保持列表项按位置对应的头像序号
+                    imageListLargeIcon.Images.Add(new Bitmap(50, 50));
                     AppBasicTool.SubmitLog(AppBasicTool.GetMethodInfo() + e.ToString());
                 }
             }
@@ -379,7 +381,7 @@ namespace RaldaBex.Source.MyControl
         {
             this.serverid = serverid;
 
-            string getstr = "&server_id=" + serverid + "&user_id=" + curUser.user_id + "&user_name=" + curUser.user_name + "&user_token=" + curUser.user_token + "&user_email=" + curUser.user_email;
+            string getstr = "&server_id=" + WebUtility.UrlEncode(serverid) + "&user_id=" + WebUtility.UrlEncode(curUser.user_id) + "&user_name=" + WebUtility.UrlEncode(curUser.user_name) + "&user_token=" + WebUtility.UrlEncode(curUser.user_token) + "&user_email=" + WebUtility.UrlEncode(curUser.user_email);
             if (webbrowser != null)
             {
                 webbrowser.Navigate("");

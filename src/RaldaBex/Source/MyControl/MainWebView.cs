@@ -143,7 +143,7 @@ namespace RaldaBex.Source.MyControl
               usersign.Location = new Point(VIPInfoBtn.Bounds.Right+2, 7);
                // Rebuilt from the current user_id so the left list follows the signed-in player
                // after login or the daily refresh.
-               path = "http://www.gamebox.example/PCBox/index.php?type=web&action=left&user_id=" + AllGlobalData.curuser.user_id;
+               path = "http://www.gamebox.example/PCBox/index.php?type=web&action=left&user_id=" + (AllGlobalData.curuser != null ? AllGlobalData.curuser.user_id : "");
 
               //左侧导航
                 browserleft.Navigate(path);
@@ -375,7 +375,10 @@ namespace RaldaBex.Source.MyControl
             Rectangle toolRec = new Rectangle(60, 0, this.Width - 60, 30);
             // The strip is a white fill at alpha 210 from x=60 across the full width, 30 px high,
             // behind the tab buttons.
-            e.Graphics.FillRectangle(new SolidBrush(Color.FromArgb(210, 255,255, 255)), toolRec);
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(210, 255,255, 255)))
+            {
+                e.Graphics.FillRectangle(brush, toolRec);
+            }
         }
 
         private void button_MouseHover(object sender, EventArgs e)// 按钮：VIP和小号管理提示
@@ -518,7 +521,7 @@ namespace RaldaBex.Source.MyControl
         private void mutiUserBtn_Click(object sender, EventArgs e)
         {
             //多用户管理界面
-            if (AllGlobalData.curuser.isOnline.Equals("offline"))
+            if (AllGlobalData.curuser.isOnline == "offline")
             {
                 UserForm uform = new UserForm();
                 uform.OpenNewUrlEventHandler += new UserForm.OpenNewUrlEvent(Form_OpenNewUrlEventHandler);

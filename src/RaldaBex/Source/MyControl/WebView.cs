@@ -87,12 +87,12 @@ namespace RaldaBex.Source.MyControl
             NativeMethods.InternetSetCookie(url, "user_token", curUser.user_token);
         }
 
-        //标题改变，Tabcount在触发时读取
+        //标题改变，报告所在标签页此刻的序号（先前的标签关闭后，Tabcount 会过时）
         private void webBrowser_DocumentTitleChanged(object sender, EventArgs e)
         {
             WebBrowser wb = (WebBrowser)sender;
             if (NewTitileEventHandler != null)
-                NewTitileEventHandler(wb.DocumentTitle, this.Tabcount);
+                NewTitileEventHandler(wb.DocumentTitle, this.Parent.Parent.Controls.IndexOf(this.Parent));
         }
 
         /// <summary>

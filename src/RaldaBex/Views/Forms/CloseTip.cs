@@ -71,7 +71,7 @@ namespace RaldaBex.Views.Forms
                 {
                     for (int i = tabControl.TabCount - 1; i > 0; i--)
                     {
-                        tabControl.TabPages.RemoveAt(i);
+                        tabControl.TabPages[i].Dispose();
                     }
                 }
             }

@@ -65,7 +65,7 @@ namespace RaldaBex.Views.Forms
             Thread checkUpdateThread = new Thread(new ThreadStart(checkUpdate));
             checkUpdateThread.Start();
 
-            this.systemButtonManager = new SystemButtonManager(this);
+            this.systemButtonManager = this.SystemButtonManager;
             this.systemButtonManager.CloseEvent += new SystemButtonManager.CloseButtonEventHandler(this.systemButtonManager_CloseEvent);
             this.systemButtonManager.SettingEvent += new SystemButtonManager.SettingButtonEventHandler(this.systemButtonManager_SettingEvent);
             this.systemButtonManager.SkinEvent += new SystemButtonManager.SkinButtonEventHandler(this.SystemButtonManager_SkinEvent);
@@ -935,7 +935,7 @@ namespace RaldaBex.Views.Forms
         /// </summary>
         private void tabControlEx_HeadClickEventHandler()
         {
-            if (AllGlobalData.curuser.isOnline.Equals("online"))
+            if (AllGlobalData.curuser.isOnline == "online")
             {
                 Point pl = this.PointToScreen(tabControlEx.Location);
                 pl.Y = pl.Y + tabControlEx.Location.Y + 15;
@@ -1082,7 +1082,7 @@ namespace RaldaBex.Views.Forms
                     //移入系统通知区域
                     for (int i = this.tabControlEx.TabCount - 1; i > 0; i--)
                     {
-                        this.tabControlEx.TabPages.RemoveAt(i);
+                        this.tabControlEx.TabPages[i].Dispose();
                     }
                     this.ShowInTaskbar = false;
                     this.WindowState = FormWindowState.Minimized;
@@ -1153,7 +1153,7 @@ namespace RaldaBex.Views.Forms
             //清理webview
             for (int i = this.tabControlEx.TabCount - 1; i > 0; i--)
             {
-                this.tabControlEx.TabPages.RemoveAt(i);
+                this.tabControlEx.TabPages[i].Dispose();
             }
             MainView.UpUserLabel();
             GetHead(AllGlobalData.curuser.user_id);
