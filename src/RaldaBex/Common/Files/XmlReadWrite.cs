@@ -101,6 +101,7 @@ namespace RaldaBex.Common.Files
                         if (node1.Attributes["Name"].InnerText == non2[1])
                         {
                             node1.ChildNodes[0].InnerText = non3[1];
+                            node1.Attributes["data"].InnerText = ghostname;
                             doc.Save(path + filename);
                             isupdata = 1;
                             return isupdata;
