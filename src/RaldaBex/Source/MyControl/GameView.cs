@@ -3,7 +3,6 @@ using RaldaBex.Common.HttpManager;
 using System;
 using System.Net;
 using System.ComponentModel;
-using WebJSEvent = RaldaBex.Common.JavaScriptEvent;
 using System.Drawing;
 using System.Windows.Forms;
 using RaldaBex.Source.Forms;
@@ -198,9 +197,9 @@ namespace RaldaBex.Source.MyControl
             miniLeftPanel.Hide();
 
             //Js选项
-            WebJSEvent wjs = new WebJSEvent();
-            wjs.OpenGameEventHandler += new WebJSEvent.OpenGameEvent(Js_OpenGameEventHandler);
-            wjs.OpenSmallGameEventHandler += new WebJSEvent.OpenSmallGameEvent(Js_OpenSmallGameEventHandler);
+            JavaScriptEvent wjs = new JavaScriptEvent();
+            wjs.OpenGameEventHandler += new JavaScriptEvent.OpenGameEvent(Js_OpenGameEventHandler);
+            wjs.OpenSmallGameEventHandler += new JavaScriptEvent.OpenSmallGameEvent(Js_OpenSmallGameEventHandler);
 
             //游戏页面
             this.url = "http://www.gamehall.example/game.php?client=pcclient&host=" + gamehost;

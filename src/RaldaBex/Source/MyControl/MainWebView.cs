@@ -5,9 +5,8 @@ using System.Drawing.Drawing2D;
 using System.Text;
 using System.Windows.Forms;
 using RaldaBex.Common;
-using WebJSEvent = RaldaBex.Common.JavaScriptEvent;
-using UserForm = RaldaBex.Views.Forms.LoginForm;
 using RaldaBex.Source.Forms;
+using RaldaBex.Views.Forms;
 using RaldaBex.Common.HttpManager;
 using RaldaBex.Properties;
 
@@ -48,10 +47,10 @@ namespace RaldaBex.Source.MyControl
             AllGlobalData.targetUser = AllGlobalData.curuser;
             
             // JS与C#交互
-            WebJSEvent jsEvent = new WebJSEvent();
-            jsEvent.CallBackEventHandle += new WebJSEvent.OpenUrlCallBack ( js_CallBackEvent );
-            jsEvent.OpenGameEventHandler += new WebJSEvent.OpenGameEvent ( Js_OpenGameEventHandler );
-            jsEvent.OpenSmallGameEventHandler += new WebJSEvent.OpenSmallGameEvent(Js_OpenSmallGameEventHandler);
+            JavaScriptEvent jsEvent = new JavaScriptEvent();
+            jsEvent.CallBackEventHandle += new JavaScriptEvent.OpenUrlCallBack ( js_CallBackEvent );
+            jsEvent.OpenGameEventHandler += new JavaScriptEvent.OpenGameEvent ( Js_OpenGameEventHandler );
+            jsEvent.OpenSmallGameEventHandler += new JavaScriptEvent.OpenSmallGameEvent(Js_OpenSmallGameEventHandler);
             //右侧游戏列表
             browser = new System.Windows.Forms.WebBrowser();
             browser.DocumentTitleChanged += new EventHandler(Browserindex_DocumentTitleChanged);   
@@ -448,9 +447,9 @@ namespace RaldaBex.Source.MyControl
             {
                 // The login form opens non-modally, and its events are forwarded through this
                 // control's own events.
-                UserForm uform = new UserForm();
-                uform.OpenNewUrlEventHandler += new UserForm.OpenNewUrlEvent(Form_OpenNewUrlEventHandler);
-                uform.LoginSuccessEventHandler += new UserForm.LoginSuccessEvent(Form_LoginSuccessEventHandler);
+                LoginForm uform = new LoginForm();
+                uform.OpenNewUrlEventHandler += new LoginForm.OpenNewUrlEvent(Form_OpenNewUrlEventHandler);
+                uform.LoginSuccessEventHandler += new LoginForm.LoginSuccessEvent(Form_LoginSuccessEventHandler);
                 uform.Show();
             }
             else
@@ -502,9 +501,9 @@ namespace RaldaBex.Source.MyControl
             //VIP个人中心
             if (AllGlobalData.curuser.isOnline == "offline")
             {
-                UserForm uform = new UserForm();
-                uform.OpenNewUrlEventHandler += new UserForm.OpenNewUrlEvent(Form_OpenNewUrlEventHandler);
-                uform.LoginSuccessEventHandler += new UserForm.LoginSuccessEvent(Form_LoginSuccessEventHandler);
+                LoginForm uform = new LoginForm();
+                uform.OpenNewUrlEventHandler += new LoginForm.OpenNewUrlEvent(Form_OpenNewUrlEventHandler);
+                uform.LoginSuccessEventHandler += new LoginForm.LoginSuccessEvent(Form_LoginSuccessEventHandler);
                 uform.Show();
             }
             else
@@ -523,9 +522,9 @@ namespace RaldaBex.Source.MyControl
             //多用户管理界面
             if (AllGlobalData.curuser.isOnline == "offline")
             {
-                UserForm uform = new UserForm();
-                uform.OpenNewUrlEventHandler += new UserForm.OpenNewUrlEvent(Form_OpenNewUrlEventHandler);
-                uform.LoginSuccessEventHandler += new UserForm.LoginSuccessEvent(Form_LoginSuccessEventHandler);
+                LoginForm uform = new LoginForm();
+                uform.OpenNewUrlEventHandler += new LoginForm.OpenNewUrlEvent(Form_OpenNewUrlEventHandler);
+                uform.LoginSuccessEventHandler += new LoginForm.LoginSuccessEvent(Form_LoginSuccessEventHandler);
                 uform.Show();
             }
             else

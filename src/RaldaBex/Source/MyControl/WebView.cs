@@ -2,7 +2,6 @@ using RaldaBex.Common;
 using RaldaBex.Common.HttpManager;
 using System;
 using System.ComponentModel;
-using WebJSEvent = RaldaBex.Common.JavaScriptEvent;
 using System.Windows.Forms;
 
 namespace RaldaBex.Source.MyControl
@@ -43,9 +42,9 @@ namespace RaldaBex.Source.MyControl
             this.curUser = AllGlobalData.targetUser;
 
             //JS与C#交互
-            WebJSEvent wjs = new WebJSEvent();
-            wjs.OpenGameEventHandler += new WebJSEvent.OpenGameEvent(Js_OpenGameEventHandler);
-            wjs.OpenSmallGameEventHandler += new WebJSEvent.OpenSmallGameEvent(Js_OpenSmallGameEventHandler);
+            JavaScriptEvent wjs = new JavaScriptEvent();
+            wjs.OpenGameEventHandler += new JavaScriptEvent.OpenGameEvent(Js_OpenGameEventHandler);
+            wjs.OpenSmallGameEventHandler += new JavaScriptEvent.OpenSmallGameEvent(Js_OpenSmallGameEventHandler);
 
             //页面
             this.webbrowser = new System.Windows.Forms.WebBrowser();

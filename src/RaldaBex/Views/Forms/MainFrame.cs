@@ -15,7 +15,6 @@ using RaldaBex.Common.SystemButton;
 using RaldaBex.Properties;
 using RaldaBex.Source.MyControl;
 using RaldaBex.Views.MyControl;
-using SettingForm = RaldaBex.Views.Forms.SettingForm;
 
 namespace RaldaBex.Views.Forms
 {
