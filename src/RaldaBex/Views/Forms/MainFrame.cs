@@ -232,7 +232,7 @@ namespace RaldaBex.Views.Forms
             // tabControlEx
             // 
             this.tabControlEx.BackColor = System.Drawing.Color.Transparent;
-            this.tabControlEx.BaseColor = System.Drawing.Color.FromArgb(((int)(((byte)(88)))), ((int)(((byte)(144)))), ((int)(((byte)(255)))));
+            this.tabControlEx.BaseColor = System.Drawing.Color.FromArgb(88, 144, 255);
             this.tabControlEx.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabControlEx.Font = new System.Drawing.Font("宋体", 10.5F);
             this.tabControlEx.HeadImg = ((System.Drawing.Image)(resources.GetObject("tabControlEx.HeadImg")));
@@ -348,12 +348,12 @@ namespace RaldaBex.Views.Forms
                 {
                     if (MaximizeBox)
                     {
-                        createParams.Style |= 0x10000;
+                        createParams.Style |= (int)Common.Enums.WindowStyle.WS_MAXIMIZEBOX;
                     }
 
                     if (MinimizeBox)
                     {
-                        createParams.Style |= 0x20000;
+                        createParams.Style |= (int)Common.Enums.WindowStyle.WS_MINIMIZEBOX;
                     }
                     createParams.ExStyle |= 0x02000000;
                 }
