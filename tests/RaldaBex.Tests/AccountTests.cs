@@ -161,7 +161,7 @@ namespace RaldaBex.Tests
                 var frame = App.Start();
                 var view = Ui.Field<MainWebView>(frame, "MainView");
                 SignIn(frame, "player1", "pass123");
-                Ui.Modal<SmallForm>(() => Ui.Click(view, "mutiUserBtn_Click"), small =>
+                Ui.Modal<SmallForm>(() => Ui.Click(view, "multiUserBtn_Click"), small =>
                 {
                     var name = Ui.Field<TextBox>(small, "nameTextBox");
                     var pass = Ui.Field<TextBox>(small, "passTextBox");
@@ -204,7 +204,7 @@ namespace RaldaBex.Tests
                 var view = Ui.Field<MainWebView>(frame, "MainView");
                 var tabs = Ui.Field<TabControlEx>(frame, "tabControlEx");
                 SignIn(frame, "player1", "pass123");
-                Ui.Modal<SmallForm>(() => Ui.Click(view, "mutiUserBtn_Click"), small =>
+                Ui.Modal<SmallForm>(() => Ui.Click(view, "multiUserBtn_Click"), small =>
                 {
                     var games = Ui.Field<ListView>(small, "gameListView");
                     Assert.Equal("星辰战记", games.Items[0].Text);
@@ -220,7 +220,7 @@ namespace RaldaBex.Tests
                 string address = Ui.Field<CefWebBrowser>(game, "browser").Address;
                 Assert.Contains("server_id=s1&user_id=1002", address);
 
-                Ui.Modal<SmallForm>(() => Ui.Click(view, "mutiUserBtn_Click"), small =>
+                Ui.Modal<SmallForm>(() => Ui.Click(view, "multiUserBtn_Click"), small =>
                 {
                     var games = Ui.Field<ListView>(small, "gameListView");
                     games.Items[0].Selected = true;

@@ -222,7 +222,7 @@ namespace RaldaBex.Tests
                     Assert.StartsWith("检测到新版本", said[0]);
                 });
                 // update.exe, the product's own updater, is not here: its failed start is logged
-                Assert.Contains("MainFrame.updateOpreation -- catch --", GameBox.Output);
+                Assert.Contains("MainFrame.updateOperation -- catch --", GameBox.Output);
                 frame.Dispose();
             });
         }

@@ -193,7 +193,7 @@ namespace RaldaBex.Tests
                 Assert.Equal("http://www.gamebox.example/user_VIP.php", Ui.Field<string>(page, "url"));
                 Assert.Equal("正在加载...", tabs.SelectedTab.Text);
                 // the page's title change: a long title is cut at its first separator
-                Ui.Call(frame, "NewTitileEventHandler", "会员中心 - 星辰游戏", page.Tabcount);
+                Ui.Call(frame, "NewTitleEventHandler", "会员中心 - 星辰游戏", page.Tabcount);
                 Assert.Equal("会员中心", tabs.SelectedTab.Text);
                 Ui.Call(page, "webBrowser_DocumentTitleChanged", Ui.Field<WebBrowser>(page, "webbrowser"), System.EventArgs.Empty);
                 Assert.Equal("正在加载中...", tabs.SelectedTab.Text);
@@ -219,8 +219,8 @@ namespace RaldaBex.Tests
             {
                 StartSignedIn();
                 Color selected = Color.FromArgb(0x58, 0x90, 0xff);
-                Ui.Click(view, "webgane_pictureBox_btn_Click");
-                Assert.Equal(selected.ToArgb(), ((Bitmap)Ui.Field<PictureBox>(view, "webgane_pictureBox_btn").BackgroundImage).GetPixel(1, 1).ToArgb());
+                Ui.Click(view, "webgame_pictureBox_btn_Click");
+                Assert.Equal(selected.ToArgb(), ((Bitmap)Ui.Field<PictureBox>(view, "webgame_pictureBox_btn").BackgroundImage).GetPixel(1, 1).ToArgb());
                 Assert.NotEqual(selected.ToArgb(), ((Bitmap)Ui.Field<PictureBox>(view, "index_pictureBox_btn").BackgroundImage).GetPixel(1, 1).ToArgb());
                 Ui.Click(view, "index_pictureBox_btn_Click");
                 Assert.Equal(selected.ToArgb(), ((Bitmap)Ui.Field<PictureBox>(view, "index_pictureBox_btn").BackgroundImage).GetPixel(1, 1).ToArgb());

@@ -29,7 +29,7 @@ namespace RaldaBex.Common
         public const string leftPanelUrl = "http://www.gamehub.example/pcbox/index.php?type=web&action=left&user_id="; //游戏推荐左侧边栏 【这是不用公开的URL】
         public const string homePageUrl = "http://www.gamehub.example/pcbox/index.php?type=web&action=index";  //游戏推荐标签页
         public const string webGameUrl = "http://www.gamehub.example/pcbox/index.php?type=web&action=web_game";  //网页游戏标签页
-        public const string modileGameUrl = "http://www.gamehub.example/pcbox/index.php?type=web&action=mobile_game"; //手机游戏标签页
+        public const string mobileGameUrl = "http://www.gamehub.example/pcbox/index.php?type=web&action=mobile_game"; //手机游戏标签页
         public const string openServerUrl = "http://www.gamehub.example/pcbox/index.php?type=web&action=server_list"; //开服列表标签页
         public const string skinUrl = "http://www.gamehub.example/pcbox/index.php?type=web&action=skin"; //游戏大厅皮肤
         public const string smallGameUrl = "http://www.gamehub.example/box/minigames/index.php"; //小游戏中心游戏列表

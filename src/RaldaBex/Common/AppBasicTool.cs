@@ -96,11 +96,11 @@ namespace RaldaBex.Common
                 db.createNewDatabase(path, "Data\\User_data.db");
                 db.connectToDatabase(path, "Data\\User_data.db");
                 String str = "CREATE TABLE IF NOT EXISTS [user]([user_id] VARCHAR(20),[user_name] VARCHAR(100),[user_pass] VARCHAR(100),[user_nick] VARCHAR(100),[user_email] VARCHAR(100),[list_rank] INT(2));";
-                db.ExecutSQL(str);
+                db.ExecuteSQL(str);
                 str = "CREATE TABLE IF NOT EXISTS [game]([game_id] VARCHAR(10),[game_name] VARCHAR(40),[game_host] VARCHAR(10),[game_type] VARCHAR(40));";
-                db.ExecutSQL(str);
+                db.ExecuteSQL(str);
                 str = "CREATE TABLE IF NOT EXISTS [smalluser]([main_id] VARCHAR(20),[user_id] VARCHAR(20),[user_name] VARCHAR(100),[user_pass] VARCHAR(100),[user_nick] VARCHAR(100),[user_email] VARCHAR(100));";
-                db.ExecutSQL(str);
+                db.ExecuteSQL(str);
                 db.closeToDatabase();
             }
         }

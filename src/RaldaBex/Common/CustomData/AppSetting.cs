@@ -99,10 +99,10 @@ namespace RaldaBex.Common.CustomData
             this.installPath = xmlReadWrite.ReadXmlFile("Key", "installPath", "Value", path, "RaldaBex.config");
 
             //自动删除
-            string aotuDelete = xmlReadWrite.ReadXmlFile("Key", "autoDelete", "Value", path, "RaldaBex.config");
+            string autoDelete_str = xmlReadWrite.ReadXmlFile("Key", "autoDelete", "Value", path, "RaldaBex.config");
             // bool + "" produces "True"/"False" in writeSetting, which is what this comparison
             // expects; flags are only ever set to true here, never back to false.
-            if (aotuDelete.Equals("True"))
+            if (autoDelete_str.Equals("True"))
             {
                 this.autoDelete = true;
             }

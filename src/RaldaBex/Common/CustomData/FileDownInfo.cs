@@ -12,16 +12,16 @@ namespace RaldaBex.Common.CustomData
         private string url;
         private string path;
         private string filename;
-        private string tiitle;
+        private string title;
         /// <summary>
         /// No argument is checked; null values pass through to the getters as is.
         /// </summary>
-        public FileDownInfo(string url, string path, string filename, string tiitle)//获得下载文件相关信息
+        public FileDownInfo(string url, string path, string filename, string title)//获得下载文件相关信息
         {
             this.url = url;
             this.path = path;
             this.filename = filename;
-            this.tiitle = tiitle;
+            this.title = title;
         }
 
         /// <summary> 下载文件的Url  </summary>
@@ -47,9 +47,9 @@ namespace RaldaBex.Common.CustomData
 
         /// <summary> 下载文件的Tiitle </summary>
         /// <value> 下载保存文件的标题  </value>
-        public string Tiitle
+        public string Title
         {
-            get { return tiitle; }
+            get { return title; }
         }
     }
 }

@@ -21,7 +21,7 @@ namespace RaldaBex.Common.DataBaseManager
                 {
                     sql = "";
                 }
-                DB.ExecutSQL(sql, Param("@game_id", game.game_id), Param("@game_name", game.game_name), Param("@game_host", game.game_host), Param("@game_type", game.game_type));
+                DB.ExecuteSQL(sql, Param("@game_id", game.game_id), Param("@game_name", game.game_name), Param("@game_host", game.game_host), Param("@game_type", game.game_type));
                 DB.closeToDatabase();
             }
         }
@@ -35,7 +35,7 @@ namespace RaldaBex.Common.DataBaseManager
                 foreach (GameBean game in games)
                 {
                     sql = "insert into game (game_id, game_name, game_host, game_type) values(@game_id, @game_name, @game_host, @game_type)";
-                    DB.ExecutSQL(sql, Param("@game_id", game.game_id), Param("@game_name", game.game_name), Param("@game_host", game.game_host), Param("@game_type", game.game_type));
+                    DB.ExecuteSQL(sql, Param("@game_id", game.game_id), Param("@game_name", game.game_name), Param("@game_host", game.game_host), Param("@game_type", game.game_type));
                 }
                 DB.closeToDatabase();
             }
@@ -69,9 +69,9 @@ namespace RaldaBex.Common.DataBaseManager
                 SQLiteDB DB = new SQLiteDB();
                 DB.connectToDatabase(path, @"Data\User_data.db");
                 string sql = "drop table game";
-                DB.ExecutSQL(sql);
+                DB.ExecuteSQL(sql);
                 sql = "CREATE TABLE IF NOT EXISTS  [game]([game_id] VARCHAR(10),[game_name] VARCHAR(40),[game_host] VARCHAR(10),[game_type] VARCHAR(40));";
-                DB.ExecutSQL(sql);
+                DB.ExecuteSQL(sql);
                 DB.closeToDatabase();
             }
         }

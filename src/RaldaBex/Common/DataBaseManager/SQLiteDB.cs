@@ -46,7 +46,7 @@ namespace RaldaBex.Common.DataBaseManager
             m_dbConnection.Close();
         }
 
-        public void ExecutSQL(string sql) {
+        public void ExecuteSQL(string sql) {
             try
             {
                 SQLiteCommand command = new SQLiteCommand(sql, m_dbConnection);
@@ -56,7 +56,7 @@ namespace RaldaBex.Common.DataBaseManager
             }
         }
 
-        public void ExecutSQL(string sql, params SQLiteParameter[] parameters) {
+        public void ExecuteSQL(string sql, params SQLiteParameter[] parameters) {
             try
             {
                 SQLiteCommand command = new SQLiteCommand(sql, m_dbConnection);

@@ -41,7 +41,7 @@ namespace RaldaBex.Common.DataBaseManager
                     sql = "update user set user_id='" + escapeSql(user.user_id) + "',user_pass='" + escapeSql(user.user_pass) +
                         "', user_nick='" + escapeSql(user.user_nick) + "', list_rank=" + list_rank + " where user_name='" + escapeSql(user.user_name) + "'";
                 }
-                db.ExecutSQL(sql);
+                db.ExecuteSQL(sql);
                 db.closeToDatabase();
             }
         }
@@ -78,7 +78,7 @@ namespace RaldaBex.Common.DataBaseManager
                 SQLiteDB db = new SQLiteDB();
                 db.connectToDatabase(path, "Data\\User_data.db");
                 string sql = "delete from user where user_id='" + escapeSql(user_id) + "'";
-                db.ExecutSQL(sql);
+                db.ExecuteSQL(sql);
                 db.closeToDatabase();
             }
         }
@@ -153,7 +153,7 @@ namespace RaldaBex.Common.DataBaseManager
                     sql = "insert into smalluser (main_id, user_id, user_name, user_pass, user_nick, user_email) " +
                                     "values('" + escapeSql(main_id) + "','" + escapeSql(user.user_id) + "','" + escapeSql(user.user_name) + "','" + escapeSql(user.user_pass) + "','" + escapeSql(user.user_nick) + "','" + escapeSql(user.user_email) + "')";
                 }
-                db.ExecutSQL(sql);
+                db.ExecuteSQL(sql);
                 db.closeToDatabase();
             }
         }
@@ -215,7 +215,7 @@ namespace RaldaBex.Common.DataBaseManager
                 SQLiteDB db = new SQLiteDB();
                 db.connectToDatabase(path, "Data\\User_data.db");
                 string sql = "delete from smalluser where user_id='" + escapeSql(user_id) + "'";
-                db.ExecutSQL(sql);
+                db.ExecuteSQL(sql);
                 db.closeToDatabase();
             }
         }

@@ -17,7 +17,7 @@ namespace RaldaBex.Common.Files
     {
         private string url;						//保存下载地址
         private string filename;				//保存文件名
-        private string titiles;					//下栽的游戏名称
+        private string title;					//下栽的游戏名称
         private long filesize;					//保存下载文件的长度
         private string path;					//保存下载保存的路径
         private bool End;						//保存下载结束了吗
@@ -26,7 +26,7 @@ namespace RaldaBex.Common.Files
         private long totalDownloadedByte = 0;	//已下栽的流量
         private System.Windows.Forms.Timer timer;	//更新进度的定时器，1秒一次
         private string DownInffilename = "";
-        public FileDown(string url, string path, string filename, string titile, DownloadItem DnItem) //获得下载文件相关信息
+        public FileDown(string url, string path, string filename, string title, DownloadItem DnItem) //获得下载文件相关信息
         {//获取下载的文件数据
             this.url = url;
             this.path = path;
@@ -34,7 +34,7 @@ namespace RaldaBex.Common.Files
             // The file name must contain ".a"; IndexOf returns -1 otherwise and Substring throws,
             // so the constructor fails before any request is made.
             this.DownInffilename = filename.Substring(0, filename.IndexOf(".a"));
-            this.titiles = titile;
+            this.title = title;
             this.DnItem = DnItem;
             // A full GET is issued only to learn the total size; the response is closed at once
             // without reading the body.
@@ -46,7 +46,7 @@ namespace RaldaBex.Common.Files
             myResponse.Close();
             this.filesize = lt;
             //插入或更新数据库
-            totalDownloadedByte = FileDonwManage.AddUpDownItem(AllGlobalData.AppPath, url, filename, titile, totalDownloadedByte, filesize);
+            totalDownloadedByte = FileDownManage.AddUpDownItem(AllGlobalData.AppPath, url, filename, title, totalDownloadedByte, filesize);
             this.UpProgressBar(new Object(), new EventArgs());//更新进度条
         }
         private void UpProgressBar(Object Sender, EventArgs e)
@@ -117,7 +117,7 @@ namespace RaldaBex.Common.Files
                     i = stream.Read(b, 0, b.Length);
                     if (End)
                     {//如果用户中止下栽
-                        FileDonwManage.AddUpDownItem(AllGlobalData.AppPath, url, filename, titiles, totalDownloadedByte, filesize);
+                        FileDownManage.AddUpDownItem(AllGlobalData.AppPath, url, filename, title, totalDownloadedByte, filesize);
                         break;
                     }
                     // Completion is judged against the size from the constructor, not against end
@@ -126,13 +126,13 @@ namespace RaldaBex.Common.Files
                     {//如果已经下载完毕
                         stream.Close();
                         streamer.Close();
-                        FileDonwManage.AddUpDownItem(AllGlobalData.AppPath, url, filename, titiles, totalDownloadedByte, filesize);
+                        FileDownManage.AddUpDownItem(AllGlobalData.AppPath, url, filename, title, totalDownloadedByte, filesize);
                         return;
                     }
                 }
                 stream.Close();
                 streamer.Close();
-                FileDonwManage.AddUpDownItem(AllGlobalData.AppPath, url, filename, titiles, totalDownloadedByte, filesize);
+                FileDownManage.AddUpDownItem(AllGlobalData.AppPath, url, filename, title, totalDownloadedByte, filesize);
             }
             catch(Exception e)
             {
@@ -143,7 +143,7 @@ namespace RaldaBex.Common.Files
                 if (streamer != null) streamer.Close();
             }
             //保存下载记录
-            FileDonwManage.AddUpDownItem(AllGlobalData.AppPath, url, filename, titiles, totalDownloadedByte, filesize);
+            FileDownManage.AddUpDownItem(AllGlobalData.AppPath, url, filename, title, totalDownloadedByte, filesize);
         }
     }
 }

@@ -104,7 +104,7 @@ namespace RaldaBex.Common.HttpManager
             return cols;
         }
 
-        public static bool delColGameBuyId(string collection_id)
+        public static bool delColGameById(string collection_id)
         {
             string url = "http://www.gamebox.example/PCBox/index.php?type=open&action=user_collection_delete&collection_id=" + collection_id;
             string temp = string.Empty;

@@ -188,7 +188,7 @@ namespace RaldaBex.Source.Forms
                 return;
             }
             Collection col = (Collection)gameListView.SelectedItems[0].Tag;
-            GameDoAction.delColGameBuyId(col.id);
+            GameDoAction.delColGameById(col.id);
             LoadCollection();
         }
 

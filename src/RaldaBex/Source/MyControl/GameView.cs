@@ -21,8 +21,8 @@ namespace RaldaBex.Source.MyControl
         public event OpenGameEvent OpenGameEventHandler;
         public event OpenNewUrlEvent OpenNewUrlEventHandler;
         public event OpenSmallGameEvent OpenSmallGameEventHandler;
-        public delegate void BossKetClickedEvent(object sender);
-        public event BossKetClickedEvent BossKetClicked;
+        public delegate void BossKeyClickedEvent(object sender);
+        public event BossKeyClickedEvent BossKeyClicked;
 
         public int Tabcount { get; set; }
         //已进入服务器
@@ -508,8 +508,8 @@ namespace RaldaBex.Source.MyControl
         /// <param name="e"></param>
         private void bossKeyPBBtn_Click(object sender, EventArgs e)
         {
-            if (BossKetClicked != null)
-                BossKetClicked(this);
+            if (BossKeyClicked != null)
+                BossKeyClicked(this);
         }
 
         #region 组件设计器生成的代码

@@ -28,15 +28,15 @@ namespace RaldaBex.Source.MyControl
             this.panel_index = new System.Windows.Forms.Panel();
             this.panel_web_left = new System.Windows.Forms.Panel();
             this.small_pictureBox_btn = new System.Windows.Forms.PictureBox();
-            this.webgane_pictureBox_btn = new System.Windows.Forms.PictureBox();
+            this.webgame_pictureBox_btn = new System.Windows.Forms.PictureBox();
             this.index_pictureBox_btn = new System.Windows.Forms.PictureBox();
             this.usersign = new System.Windows.Forms.Label();
-            this.mutiUserBtn = new System.Windows.Forms.PictureBox();
+            this.multiUserBtn = new System.Windows.Forms.PictureBox();
             this.VIPInfoBtn = new System.Windows.Forms.PictureBox();
             ((System.ComponentModel.ISupportInitialize)(this.small_pictureBox_btn)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.webgane_pictureBox_btn)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.webgame_pictureBox_btn)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.index_pictureBox_btn)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.mutiUserBtn)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.multiUserBtn)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.VIPInfoBtn)).BeginInit();
             this.SuspendLayout();
             // 
@@ -91,20 +91,20 @@ namespace RaldaBex.Source.MyControl
             this.small_pictureBox_btn.Tag = "small";
             this.small_pictureBox_btn.Click += new System.EventHandler(this.small_pictureBox_btn_Click);
             // 
-            // webgane_pictureBox_btn
+            // webgame_pictureBox_btn
             // 
-            this.webgane_pictureBox_btn.BackgroundImage = global::RaldaBex.Properties.Resources.webgame_default;
-            this.webgane_pictureBox_btn.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
-            this.webgane_pictureBox_btn.ErrorImage = global::RaldaBex.Properties.Resources.webgame_default;
-            this.webgane_pictureBox_btn.InitialImage = global::RaldaBex.Properties.Resources.webgame_default;
-            this.webgane_pictureBox_btn.Location = new System.Drawing.Point(378, 3);
-            this.webgane_pictureBox_btn.Name = "webgane_pictureBox_btn";
-            this.webgane_pictureBox_btn.Size = new System.Drawing.Size(71, 28);
-            this.webgane_pictureBox_btn.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-            this.webgane_pictureBox_btn.TabIndex = 27;
-            this.webgane_pictureBox_btn.TabStop = false;
-            this.webgane_pictureBox_btn.Tag = "webgame";
-            this.webgane_pictureBox_btn.Click += new System.EventHandler(this.webgane_pictureBox_btn_Click);
+            this.webgame_pictureBox_btn.BackgroundImage = global::RaldaBex.Properties.Resources.webgame_default;
+            this.webgame_pictureBox_btn.BackgroundImageLayout = System.Windows.Forms.ImageLayout.Stretch;
+            this.webgame_pictureBox_btn.ErrorImage = global::RaldaBex.Properties.Resources.webgame_default;
+            this.webgame_pictureBox_btn.InitialImage = global::RaldaBex.Properties.Resources.webgame_default;
+            this.webgame_pictureBox_btn.Location = new System.Drawing.Point(378, 3);
+            this.webgame_pictureBox_btn.Name = "webgame_pictureBox_btn";
+            this.webgame_pictureBox_btn.Size = new System.Drawing.Size(71, 28);
+            this.webgame_pictureBox_btn.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+            this.webgame_pictureBox_btn.TabIndex = 27;
+            this.webgame_pictureBox_btn.TabStop = false;
+            this.webgame_pictureBox_btn.Tag = "webgame";
+            this.webgame_pictureBox_btn.Click += new System.EventHandler(this.webgame_pictureBox_btn_Click);
             // 
             // index_pictureBox_btn
             // 
@@ -132,16 +132,16 @@ namespace RaldaBex.Source.MyControl
             this.usersign.Text = "签到";
             this.usersign.Click += new System.EventHandler(this.usersign_Click);
             // 
-            // mutiUserBtn
+            // multiUserBtn
             // 
-            this.mutiUserBtn.Image = global::RaldaBex.Properties.Resources.user;
-            this.mutiUserBtn.Location = new System.Drawing.Point(226, 3);
-            this.mutiUserBtn.Name = "mutiUserBtn";
-            this.mutiUserBtn.Size = new System.Drawing.Size(20, 20);
-            this.mutiUserBtn.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
-            this.mutiUserBtn.TabIndex = 37;
-            this.mutiUserBtn.TabStop = false;
-            this.mutiUserBtn.Click += new System.EventHandler(this.mutiUserBtn_Click);
+            this.multiUserBtn.Image = global::RaldaBex.Properties.Resources.user;
+            this.multiUserBtn.Location = new System.Drawing.Point(226, 3);
+            this.multiUserBtn.Name = "multiUserBtn";
+            this.multiUserBtn.Size = new System.Drawing.Size(20, 20);
+            this.multiUserBtn.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
+            this.multiUserBtn.TabIndex = 37;
+            this.multiUserBtn.TabStop = false;
+            this.multiUserBtn.Click += new System.EventHandler(this.multiUserBtn_Click);
             // 
             // VIPInfoBtn
             // 
@@ -160,13 +160,13 @@ namespace RaldaBex.Source.MyControl
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.BackColor = System.Drawing.Color.Transparent;
             this.Controls.Add(this.VIPInfoBtn);
-            this.Controls.Add(this.mutiUserBtn);
+            this.Controls.Add(this.multiUserBtn);
             this.Controls.Add(this.panel_index);
             this.Controls.Add(this.panel_web_left);
             this.Controls.Add(this.usersign);
             this.Controls.Add(this.usernameText);
             this.Controls.Add(this.small_pictureBox_btn);
-            this.Controls.Add(this.webgane_pictureBox_btn);
+            this.Controls.Add(this.webgame_pictureBox_btn);
             this.Controls.Add(this.index_pictureBox_btn);
             this.Margin = new System.Windows.Forms.Padding(0);
             this.Name = "MainWebView";
@@ -175,9 +175,9 @@ namespace RaldaBex.Source.MyControl
             this.SizeChanged += new System.EventHandler(this.MainWebView_SizeChanged);
             this.Paint += new System.Windows.Forms.PaintEventHandler(this.MainWebView_Paint);
             ((System.ComponentModel.ISupportInitialize)(this.small_pictureBox_btn)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.webgane_pictureBox_btn)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.webgame_pictureBox_btn)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.index_pictureBox_btn)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.mutiUserBtn)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.multiUserBtn)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.VIPInfoBtn)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -187,13 +187,13 @@ namespace RaldaBex.Source.MyControl
         #endregion
 
         private System.Windows.Forms.PictureBox index_pictureBox_btn;
-        private System.Windows.Forms.PictureBox webgane_pictureBox_btn;
+        private System.Windows.Forms.PictureBox webgame_pictureBox_btn;
         private System.Windows.Forms.PictureBox small_pictureBox_btn;
         private System.Windows.Forms.Label usernameText;
         private System.Windows.Forms.Panel panel_index;
         private System.Windows.Forms.Panel panel_web_left;
         private System.Windows.Forms.Label usersign;
-        private System.Windows.Forms.PictureBox mutiUserBtn;
+        private System.Windows.Forms.PictureBox multiUserBtn;
         private System.Windows.Forms.PictureBox VIPInfoBtn;
     }
 }

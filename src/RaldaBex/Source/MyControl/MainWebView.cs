@@ -160,11 +160,11 @@ namespace RaldaBex.Source.MyControl
         {
 
             WebBrowser wb = (WebBrowser)sender;
-            if (NewTitileEventHandler != null)
+            if (NewTitleEventHandler != null)
             {
                 // Only the main view is wired to this. Tabcount tells the host which tab's title
                 // to update.
-                NewTitileEventHandler(wb.DocumentTitle, this.Tabcount);//DocumentTitleChanged
+                NewTitleEventHandler(wb.DocumentTitle, this.Tabcount);//DocumentTitleChanged
             }
         }
 
@@ -188,7 +188,7 @@ namespace RaldaBex.Source.MyControl
             if (wb.StatusText.Contains("today_open_server=today_open_server"))
             {
                 browser.Navigate("http://www.gamebox.example/PCBox/index.php?type=web&action=server_list");
-                webgane_pictureBox_btn.BackgroundImage = (Properties.Resources.webgame_click);
+                webgame_pictureBox_btn.BackgroundImage = (Properties.Resources.webgame_click);
                 index_pictureBox_btn.BackgroundImage = (Properties.Resources.index_default);
                 e.Cancel = true;
                 return;
@@ -274,8 +274,8 @@ namespace RaldaBex.Source.MyControl
         public delegate void OpenGameEvent(string gHost, string gName, string uName, string sId);
         public event OpenGameEvent OpenGameEventHandler;
 
-        public delegate void NewTitileEvent(string titile,int tabx);
-        public event NewTitileEvent NewTitileEventHandler;
+        public delegate void NewTitleEvent(string title,int tabx);
+        public event NewTitleEvent NewTitleEventHandler;
 
         public delegate void OpenNewUrlEvent(string Url);
         public event OpenNewUrlEvent OpenNewUrlEventHandler;
@@ -341,9 +341,9 @@ namespace RaldaBex.Source.MyControl
             this.index_pictureBox_btn.Size = new System.Drawing.Size(60, 28);
             this.index_pictureBox_btn.BackgroundImage = (Properties.Resources.index_click);
 
-            this.webgane_pictureBox_btn.BackColor = Color.Transparent;
-            this.webgane_pictureBox_btn.Location = new System.Drawing.Point(345, 0);
-            this.webgane_pictureBox_btn.Size = new System.Drawing.Size(60, 28);
+            this.webgame_pictureBox_btn.BackColor = Color.Transparent;
+            this.webgame_pictureBox_btn.Location = new System.Drawing.Point(345, 0);
+            this.webgame_pictureBox_btn.Size = new System.Drawing.Size(60, 28);
 
             this.small_pictureBox_btn.BackColor = Color.Transparent;
             this.small_pictureBox_btn.Location = new System.Drawing.Point(425 , 0);
@@ -351,10 +351,10 @@ namespace RaldaBex.Source.MyControl
             this.small_pictureBox_btn.Visible = false;
 
             VIPInfoBtn.MouseHover += new EventHandler(button_MouseHover);
-            mutiUserBtn.MouseHover += new EventHandler(button_MouseHover);
+            multiUserBtn.MouseHover += new EventHandler(button_MouseHover);
 
             usernameText.Location = new Point(63, 7);
-            mutiUserBtn.Location = new Point(225, 4);
+            multiUserBtn.Location = new Point(225, 4);
             UpUserLabel();
         }
 
@@ -393,8 +393,8 @@ namespace RaldaBex.Source.MyControl
                     tip.Show("VIP个人中心", VIPInfoBtn);
                     break;
 
-                case "mutiUserBtn":
-                    tip.Show("小号与游戏管理", mutiUserBtn);
+                case "multiUserBtn":
+                    tip.Show("小号与游戏管理", multiUserBtn);
                     break;
             }
 
@@ -413,22 +413,22 @@ namespace RaldaBex.Source.MyControl
             browser.Navigate("http://www.gamebox.example/PCBox/index.php?type=web&action=index");
             // Each tab handler sets all three images, so exactly one tab shows as selected.
             index_pictureBox_btn.BackgroundImage = (Properties.Resources.index_click);
-            webgane_pictureBox_btn.BackgroundImage = (Properties.Resources.webgame_default);
+            webgame_pictureBox_btn.BackgroundImage = (Properties.Resources.webgame_default);
             small_pictureBox_btn.BackgroundImage = (Properties.Resources.small_default);
         }
 
-        private void webgane_pictureBox_btn_Click(object sender, EventArgs e)//网页游戏库
+        private void webgame_pictureBox_btn_Click(object sender, EventArgs e)//网页游戏库
         {
             browser.Navigate("http://www.gamebox.example/PCBox/index.php?type=web&action=web_game");
             index_pictureBox_btn.BackgroundImage = (Properties.Resources.index_default);
-            webgane_pictureBox_btn.BackgroundImage = (Properties.Resources.webgame_click);
+            webgame_pictureBox_btn.BackgroundImage = (Properties.Resources.webgame_click);
             small_pictureBox_btn.BackgroundImage = (Properties.Resources.small_default);
         }
         private void small_pictureBox_btn_Click(object sender, EventArgs e)//游戏社区
         {
             browser.Navigate("http://gamebox.example/PCBox/index.php?type=web&action=game_search&q=灵域");
             index_pictureBox_btn.BackgroundImage = (Properties.Resources.index_default);
-            webgane_pictureBox_btn.BackgroundImage = (Properties.Resources.webgame_default);
+            webgame_pictureBox_btn.BackgroundImage = (Properties.Resources.webgame_default);
             small_pictureBox_btn.BackgroundImage = (Properties.Resources.small_click);
         }
         #endregion
@@ -517,7 +517,7 @@ namespace RaldaBex.Source.MyControl
 
         }
 
-        private void mutiUserBtn_Click(object sender, EventArgs e)
+        private void multiUserBtn_Click(object sender, EventArgs e)
         {
             //多用户管理界面
             if (AllGlobalData.curuser.isOnline == "offline")

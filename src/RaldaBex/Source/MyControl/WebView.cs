@@ -12,8 +12,8 @@ namespace RaldaBex.Source.MyControl
     public class WebView : UserControl
     {
         #region 事件中枢区
-        public delegate void NewTitileEvent(string titile, int tabx);
-        public event NewTitileEvent NewTitileEventHandler;
+        public delegate void NewTitleEvent(string title, int tabx);
+        public event NewTitleEvent NewTitleEventHandler;
 
         public delegate void OpenGameEvent(string gHost, string gName, string uName, string sId);
         public event OpenGameEvent OpenGameEventHandler;
@@ -90,8 +90,8 @@ namespace RaldaBex.Source.MyControl
         private void webBrowser_DocumentTitleChanged(object sender, EventArgs e)
         {
             WebBrowser wb = (WebBrowser)sender;
-            if (NewTitileEventHandler != null)
-                NewTitileEventHandler(wb.DocumentTitle, this.Parent.Parent.Controls.IndexOf(this.Parent));
+            if (NewTitleEventHandler != null)
+                NewTitleEventHandler(wb.DocumentTitle, this.Parent.Parent.Controls.IndexOf(this.Parent));
         }
 
         /// <summary>

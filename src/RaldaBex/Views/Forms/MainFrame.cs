@@ -78,7 +78,7 @@ namespace RaldaBex.Views.Forms
             
             MainView = new MainWebView();
             MainView.OpenGameEventHandler += new MainWebView.OpenGameEvent(OpenGameEventHandler);
-            MainView.NewTitileEventHandler += new MainWebView.NewTitileEvent(NewTitileEventHandler);
+            MainView.NewTitleEventHandler += new MainWebView.NewTitleEvent(NewTitleEventHandler);
             MainView.OpenNewUrlEventHandler += new MainWebView.OpenNewUrlEvent(OpenNewUrlEventHandler);
             MainView.LoginSuccessEventHandler += LoginSuccessEventHandler;
             MainView.OpenSmallGameEventHandler += OpenSmallGameEventHandler;
@@ -704,14 +704,14 @@ namespace RaldaBex.Views.Forms
         private void checkUpdate()
         {
             Thread.Sleep(5000);
-            this.updateOpreation();
+            this.updateOperation();
         }
 
         /// <summary>
         /// Returns true whenever a newer version exists, even if the user declines or update.exe
         /// fails to start. The menu handler relies on false meaning "already latest".
         /// </summary>
-        private bool updateOpreation()
+        private bool updateOperation()
         {
             string curVersion = string.Empty;
             if (AppBasicTool.checkUpdate(out curVersion))
@@ -796,7 +796,7 @@ namespace RaldaBex.Views.Forms
                 this.WindowState = FormWindowState.Normal;
         }
         //热键控制隐藏和显示
-        private void hotKeyOpreation()
+        private void hotKeyOperation()
         {
             if (this.isHidden)
             {
@@ -830,7 +830,7 @@ namespace RaldaBex.Views.Forms
             // equals the index it will get. Later closes can make these values stale.
             WebView webView = new WebView(Url);
 
-            webView.NewTitileEventHandler += new WebView.NewTitileEvent(NewTitileEventHandler);
+            webView.NewTitleEventHandler += new WebView.NewTitleEvent(NewTitleEventHandler);
             webView.OpenGameEventHandler += new WebView.OpenGameEvent(OpenGameEventHandler);
             webView.OpenNewUrlEventHandler += new WebView.OpenNewUrlEvent(OpenNewUrlEventHandler);
             webView.OpenSmallGameEventHandler += OpenSmallGameEventHandler;
@@ -859,7 +859,7 @@ namespace RaldaBex.Views.Forms
             gameView.OpenGameEventHandler += new GameView.OpenGameEvent(OpenGameEventHandler);
             gameView.OpenNewUrlEventHandler += new GameView.OpenNewUrlEvent(OpenNewUrlEventHandler);
             gameView.OpenSmallGameEventHandler += OpenSmallGameEventHandler;
-            gameView.BossKetClicked += BossKetClicked;
+            gameView.BossKeyClicked += BossKeyClicked;
 
             string tabName = gameView.getTitle();
             int index = HasTabUser(tabName);
@@ -886,9 +886,9 @@ namespace RaldaBex.Views.Forms
             }
         }
 
-        private void BossKetClicked(object sender)
+        private void BossKeyClicked(object sender)
         {
-            hotKeyOpreation();
+            hotKeyOperation();
         }
 
         /// <summary>
@@ -917,12 +917,12 @@ namespace RaldaBex.Views.Forms
         private void Kh_OnKeyDownEvent(object sender, KeyEventArgs e)
         {
             // Alt+Q works only when the boss-key setting is enabled. The in-game boss key calls
-            // hotKeyOpreation directly, without checking that setting.
+            // hotKeyOperation directly, without checking that setting.
             if (e.KeyData == (Keys.Q | Keys.Alt))
             {
                 if (AllGlobalData.setting.enableBoss)
                 {
-                    hotKeyOpreation();
+                    hotKeyOperation();
                 }
             }
         }
@@ -1090,7 +1090,7 @@ namespace RaldaBex.Views.Forms
         }
 
         //文本变化事件
-        private void NewTitileEventHandler(string title, int index)
+        private void NewTitleEventHandler(string title, int index)
         {
 
             try
@@ -1192,7 +1192,7 @@ namespace RaldaBex.Views.Forms
         //检查更新
         private void checkUpdateToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            if (!updateOpreation())
+            if (!updateOperation())
             {
                 MessageBox.Show("您已经是最新版本了", " 盒子温馨提示");
             }

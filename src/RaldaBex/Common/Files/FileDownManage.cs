@@ -13,7 +13,7 @@ namespace RaldaBex.Common.Files
     /// end with a directory separator. The same path is also stored in file_path and used to filter
     /// lists and deletes.
     /// </summary>
-    class FileDonwManage
+    class FileDownManage
     {
 
         /// <summary>
@@ -34,11 +34,11 @@ namespace RaldaBex.Common.Files
         /// <param name="path">路径</param>
         /// <param name="url">URL</param>
         /// <param name="filename">文件名</param>
-        /// <param name="titile">标题</param>
+        /// <param name="title">标题</param>
         /// <param name="now">NOW</param>
         /// <param name="all">ALL</param>
         /// <returns>返回Now</returns>
-        public static long AddUpDownItem( string path, string url, string filename, string titile, long now, long all)
+        public static long AddUpDownItem( string path, string url, string filename, string title, long now, long all)
         {
             //判断下载DB是否存在，不存在返回
             if (File.Exists(path + @"Data\User_Data.db"))
@@ -57,10 +57,10 @@ namespace RaldaBex.Common.Files
                     //添加语句
                     string sql = "INSERT INTO user_down" +
                         " ([file_url],[file_name],[file_titile],[file_path],[file_time],[file_now],[file_all])" +
-                        " VALUES ('" + Quote(url) + "','" + Quote(filename) + "','" + Quote(titile) + "','" + Quote(path) + "'" +
+                        " VALUES ('" + Quote(url) + "','" + Quote(filename) + "','" + Quote(title) + "','" + Quote(path) + "'" +
                         ",strftime('%s','now'),'" + now + "','" + all + "')";
                     //执行语句
-                    downdb.ExecutSQL(sql);
+                    downdb.ExecuteSQL(sql);
                     //关闭数据库
                     downdb.closeToDatabase();
                     //返回默认0
@@ -80,7 +80,7 @@ namespace RaldaBex.Common.Files
                     string sql = "UPDATE user_down SET [file_time]=strftime('%s','now'), [file_now] = '" + now +
                         "',[file_all]='" + all + "' WHERE [file_url]='" + Quote(url) + "' AND [file_name]='" + Quote(filename) + "'";
                     //更新数据
-                    downdb.ExecutSQL(sql);
+                    downdb.ExecuteSQL(sql);
                     //关闭数据库
                     downdb.closeToDatabase();
                     //返回NOW
@@ -203,7 +203,7 @@ namespace RaldaBex.Common.Files
                 //删除语句
                 string sql = "DELETE FROM user_down WHERE [file_url]='" + Quote(url) + "' AND [file_name]='" + Quote(filename) + "' AND [file_path]='" + Quote(path) + "'";
                 //删除数据
-                downdb.ExecutSQL(sql);
+                downdb.ExecuteSQL(sql);
                 //关闭数据库
                 downdb.closeToDatabase();
             }
