@@ -176,10 +176,10 @@ namespace RaldaBex.Common
         }
         //返回log内容
         public static string GetMethodInfo() { 
-            StackTrace ss = new StackTrace(true);  
+            StackTrace stackTrace = new StackTrace(true);  
             //方法的调用层次。0表示当前方法（GetMethodInfo）调用层次，1表示是它上面一层的方法，也就是调用GetMethodInfo方法的方法。
-            System.Reflection.MethodBase mb = ss.GetFrame(1).GetMethod();  
-            return mb.DeclaringType.FullName +"." +mb.Name+ " -- catch -- ";  
+            System.Reflection.MethodBase method = stackTrace.GetFrame(1).GetMethod();  
+            return method.DeclaringType.FullName +"." +method.Name+ " -- catch -- ";  
         }
     }
 }

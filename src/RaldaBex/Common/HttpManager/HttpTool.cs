@@ -22,7 +22,7 @@ namespace RaldaBex.Common.HttpManager
                 string body = "appData=" + DataSafety.RSAEncrypt(param);
 
                 //把数据体转换为UTF8编码的字节流格式
-                byte[] Json = defaultEncoding.GetBytes(body);
+                byte[] bodyBytes = defaultEncoding.GetBytes(body);
 
                 HttpWebRequest request = WebRequest.Create(url) as HttpWebRequest;
                 request.CookieContainer = new CookieContainer();
@@ -31,11 +31,11 @@ namespace RaldaBex.Common.HttpManager
                 //设置请求头部
                 request.Method = "POST"; //使用POST方法
                 request.ContentType = "application/x-www-form-urlencoded";//请求头部类型
-                request.ContentLength = Json.Length;//设置数据体长度
+                request.ContentLength = bodyBytes.Length;//设置数据体长度
 
                 //把数据体字符串写入到请求体中
                 Stream stream = request.GetRequestStream();
-                stream.Write(Json, 0, Json.Length);
+                stream.Write(bodyBytes, 0, bodyBytes.Length);
                 stream.Close();
 
                 HttpWebResponse response = request.GetResponse() as HttpWebResponse;

@@ -116,7 +116,6 @@ namespace RaldaBex.Source.MyControl
         {
             //更新小头像集合
             imageListLargeIcon.Images.Clear();
-            Int32 index = 0;
             foreach (UserBean a in AllGlobalData.userlist)
             {
                 try
@@ -139,13 +138,13 @@ namespace RaldaBex.Source.MyControl
 
             listView_account.Clear();
 
-            index = 0;
+            int index = 0;
             foreach (UserBean a in AllGlobalData.userlist)
             {
-                ListViewItem rr = new ListViewItem();
-                rr.ImageIndex = index;
-                rr.Text = a.user_name;
-                listView_account.Items.Add(rr);
+                ListViewItem item = new ListViewItem();
+                item.ImageIndex = index;
+                item.Text = a.user_name;
+                listView_account.Items.Add(item);
                 index++;
             }
 

@@ -1122,9 +1122,9 @@ namespace RaldaBex.Views.Forms
                 }
 
             }
-            catch (Exception E)
+            catch (Exception ex)
             {
-                AppBasicTool.SubmitLog(AppBasicTool.GetMethodInfo() + E.ToString());
+                AppBasicTool.SubmitLog(AppBasicTool.GetMethodInfo() + ex.ToString());
             }
         }
 
